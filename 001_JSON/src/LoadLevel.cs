@@ -116,7 +116,7 @@ public class LoadLevel : MonoBehaviour
         // it in the meantime cancels the selection.
         if ( BS_Menu.directClick == true)
         {
-            LevelSelection.obj.Close();
+            LevelSelection_BikeMaster.obj.Close();
             BS_Menu.Obj.GoUpgradePage(clevel);
         }
     }

@@ -1,0 +1,25 @@
+/*
+ * The world selection page; selectedWorld is the world the player is in (1-based).
+ */
+using UnityEngine;
+
+public class SelectWorld_BM : MonoBehaviour
+{
+    public static SelectWorld_BM obj;
+    public static int selectedWorld = 1;
+
+    void Awake()
+    {
+        obj = this;
+    }
+
+    public void Open()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+}

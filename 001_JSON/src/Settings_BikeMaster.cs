@@ -1,0 +1,17 @@
+/*
+ * The settings page.
+ */
+using UnityEngine;
+
+public class Settings_BikeMaster : MonoBehaviour
+{
+    public void Open()
+    {
+        gameObject.SetActive(true);
+    }
+
+    public void Close()
+    {
+        gameObject.SetActive(false);
+    }
+}

@@ -1,0 +1,25 @@
+/*
+ * The popup that shows a published level's code.
+ */
+using UnityEngine;
+using UnityEngine.UI;
+
+public class publishPop_BM : MonoBehaviour
+{
+	public Text codeText;
+
+	public void Open()
+	{
+		gameObject.SetActive(true);
+	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+	}
+
+	public void ShowPublishedCode(string code)
+	{
+		codeText.text = code;
+	}
+}

@@ -92,6 +92,8 @@ public class LevelEditorController : MonoBehaviour
 	void levelCompleted()
 	{
 		Debug.Log("editor complete....");
+		if (Application.loadedLevelName == "LEVEL_USERS")
+			DisplaySummary();
 		TotalScore = PlayerPrefManager.getIntVal(PlayerPrefManager.totalScore, 0);
 		TotalScore+= LvlScore;
 		PlayerPrefManager.setIntVal(PlayerPrefManager.totalScore,TotalScore);
@@ -110,8 +112,6 @@ public class LevelEditorController : MonoBehaviour
 		StopCamera();
 
 		Debug.Log("--- totalLevelUnlocked"+PlayerPrefManager.getIntVal(PlayerPrefManager.levelsUnlocked, 1));
-		if (Application.loadedLevelName == "LEVEL_USERS")
-			DisplaySummary();
 
 		Invoke("RunActionsLC",gameConfigs.LcAdDelay);
 

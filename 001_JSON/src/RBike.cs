@@ -10,6 +10,11 @@ public class RBike : MonoBehaviour
     public bool isEditor;
     public Renderer helmet, jacket, pant;
 
+    void Awake()
+    {
+        obj = this;
+    }
+
     void Start()
     {
         if (GameController.savepoint != Vector3.one)

@@ -172,7 +172,8 @@ namespace UnityEngine
             var raw = new MemoryStream();
             using (var z = new ZLibStream(raw, CompressionLevel.Fastest, true))
                 for (int y = 0; y < height; y++) z.Write(new byte[1 + width * 3]);
-            var png = new MemoryStream(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
+            var png = new MemoryStream();
+            png.Write(new byte[] { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A });
             void Chunk(string type, byte[] body)
             {
                 byte[] head = Encoding.ASCII.GetBytes(type), all = head.Concat(body).ToArray();

@@ -1,0 +1,199 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using Xunit;
+using A = UnityEngine.AndroidJavaClass;
+using Ad = UnityEngine.Advertisements.Advertisement;
+using C = gameConfigs;
+using E = PopupShownEvent;
+using G = GameConfigs2015;
+using P = UnityEngine.PlayerPrefs;
+using PGS = Prime31.PlayGameServices;
+
+public class ConfigTests
+{
+	static HttpListener server;
+	static List<string> Hits => Analytics.hits;
+	static string Scene => Application.loadedLevelName;
+
+	// A server here: "c.xml" is the shipped config, swapped, images pointed here; the rest a 3x5 PNG.
+	static string Serve(params string[] swaps)
+	{
+		var t = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0); t.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)t.LocalEndpoint).Port + "/"; t.Stop();
+		string xml = Resources.Load<TextAsset>("allcommon").text.Replace("http://moregames.example/", url);
+		for (int i = 0; i < swaps.Length; i += 2) xml = xml.Replace(swaps[i], swaps[i + 1]);
+		server?.Close();
+		var s = server = new HttpListener(); s.Prefixes.Add(url); s.Start();
+		System.Threading.Tasks.Task.Run(() => { for (;;) { var c = s.GetContext(); c.Response.OutputStream.Write(c.Request.Url.AbsolutePath == "/c.xml" ? Encoding.UTF8.GetBytes(xml) : new Texture2D(3, 5).EncodeToPNG()); c.Response.Close(); } });
+		return url;
+	}
+
+	// A new launch of BuildFirst's scene with the Inspector's changes.
+	static C Launch(Action<C> inspector = null, float seconds = 0.2f)
+	{
+		Play.Fresh();
+		foreach (var l in new[] { C.MENUfs, C.INGAMEfs, C.LEVELCOMPLETEfs, C.LEVELFAILfs, G.FreeCashGames }) l.Clear();
+		G.FreeCashCoins.Clear(); G.MoreGameImages.Clear();
+		typeof(C).GetField("firstTimeAdmob", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+		Host.Scene(Scenes.First, () => { Scenes.BuildFirst(); inspector?.Invoke(Play.Find<C>("GameConfigs")); });
+		Host.LoadScene(Scenes.First); Host.Run(seconds);
+		return C.mee;
+	}
+
+	static bool Called(string method, params object[] args) => A.Calls.Any(c => c.method == method && c.args.SequenceEqual(args));
+	static int Count(string method) => A.Calls.Count(c => c.method == method);
+
+	[Fact]
+	public void StartLoadsTheServersConfigThenTheMenu()
+	{
+		string url = Serve("eversion=\"1.0", "eversion=\"2.5", "lcaddelay=\"1.3", "lcaddelay=\"3", "1_7_13", "4_5", "Count=\"950", "Count=\"7",
+			"isMulti=\"true", "isMulti=\"false", "and get 500", "500", "coins=\"1000", "coins=\"800", "fb/", "fb/2");
+		var c = Launch(g => g.xmlPaths3 = url + "c.xml", 1);
+		Assert.True(P.GetString("firsttimeinstall") == "true" && Host.Log.Any(l => l.Contains("install to server"))
+			&& Called("getVersionName") && Called("SetIDsToJar", "admob-test-id", "Bike Race") && Count("showUnityMsg") == 0);
+		Assert.Equal(new[] { C.ACTION_Chart, C.ACTION_Chart, C.ACTION_Admob, C.ACTION_Admob }, C.MENUfs.Concat(C.INGAMEfs).Concat(C.LEVELCOMPLETEfs).Concat(C.LEVELFAILfs));
+		Assert.Equal((3f, "2.5", 7, false, "Download 500 coins free", "http://share.example/bikemaster3d/fb/2"),
+			(C.LcAdDelay, C.playStoreVersion, C.countToFetchTopLevels, C.isMultiPlayerFunRequire, C.DownloadGameText, C.shareDynamicLink));
+		Assert.Equal((800, 800, 4, 10, url + "exit", Scenes.First), (c.DiscountCoins, c.RateCoins, c.ratingPopupInThisLevels[0], c.sharePopupInThisLevels[0], ExitPageImage.linkToTryMe, Scene));
+		Host.Run(1.2f); Assert.True(Scene == Scenes.Menu && c && GameObject.Find("ExitPage"));
+	}
+
+	[Fact]
+	public void ConfigFallsBackToBackupThenResourcesMenuAdFirst()
+	{
+		string url = Serve("need=\"false", "need=\"true");
+		Launch(g => g.backupLink = url + "c.xml", 0.5f);
+		Assert.Equal(("gamexml/s3error", 3, url + "menuad", Scenes.Menu), (Hits.Single(), ImageLoader.mee.menuAdImage.width, C.menuAdClickLink, Scene));
+		Launch(); Assert.Equal(("gamexml/backupsiteerror", "http://moregames.example/exit"), (Hits[1], ExitPageImage.linkToTryMe));
+		C.moreGames(); Assert.False(ExitPageImage.obj.moregamesPop.activeSelf);
+	}
+
+	[Fact]
+	public void NoConfigForcesMenuAtTenSecondsTestBuildToasts()
+	{
+		Launch(g => { g.testingBuild = true; g.adMobID = "admobid"; g.gameName = "yourgamename"; g.xmlNameInResouse = "none"; P.SetString("firsttimeinstall", "true"); }, 9.5f);
+		Assert.Equal((4, false, Scenes.First), (Count("showUnityMsg"), Host.Log.Any(l => l.Contains("install to server")), Scene));
+		Host.Run(1); Assert.Equal(Scenes.Menu, Scene);
+	}
+
+	[Fact]
+	public void RunActionsPlaysEachPagesAdsHitsAndEvents()
+	{
+		var c = Launch(g => g.xmlPaths3 = Serve("eversion=\"1.0", "eversion=\"2.0", "34\"", "34a\"") + "c.xml");
+		Hits.Clear(); c.runActions(C.MENU_page);
+		Assert.True(Count("SHOWPOPUP") == 1 && G.mee.PopupFor == E.updategamenow && Called("getReferrernow") && PlusButtonsAPIExample.mee.created);
+		c.runActions(C.INGAME_page, 3, 1); c.runActions(C.LEVELCOMPLETE_page, 3, 1); c.runActions(C.LEVELFAIL_page, 3, 1);
+		Assert.Equal(new[] { "ADS2/Unity/done", "pagesn/Menu", "ADS2/Unity/done", "pagesn/INGame", "myUnique/W1L3", "myAllUsers/W1L3", "ADS2/admob/notready",
+			"pagesn/LComplete", "myLCs/W1L3", "ADS2/admob/notready", "pagesn/LFail", "myLFs/W1L3" }, Hits);
+		Assert.Equal((4, 2, 1, true), (Ad.shown.Count, Count("SHOWADMOB"), Count("LOADADMOB"), PlusButtonsAPIExample.mee.shown));
+		Assert.Contains("Log: Orin in Rotation Mode=1", Host.Log);
+
+		Ad.isInitialized = false; Hits.Clear(); c.runActions(C.MENU_page);
+		Assert.Equal(("ADS2/Unity/notready", 1), (Hits[0], Count("SHOWPOPUP")));
+		Ad.isInitialized = true; P.SetString(C.NoAdsDone, "true");
+		c.runActions(C.INGAME_page); c.runActions(C.LEVELFAIL_page);
+		Assert.Equal((4, 2), (Ad.shown.Count, Count("SHOWADMOB")));
+		Hits.Clear(); C.ForMobile = false; c.runActions(C.LEVELFAIL_page); C.ForMobile = true;
+		Assert.Empty(Hits);
+	}
+
+	[Fact]
+	public void GameConfigs2015PrefsSignInMoreGamesAndHits()
+	{
+		G.isNewUser = true;
+		Launch();
+		Assert.Equal(("false", 0, 10, 3, 1, 1, 1, true), (P.GetString("noadsdata"), P.GetInt(GameEnums.Distance), P.GetInt(GameEnums.Coins),
+			P.GetInt(GameEnums.Keys), P.GetInt(GameEnums.missionsUnlocked), P.GetInt("gameOpenCount"), P.GetInt("fbloginandinvite"), G.isNewUser));
+		Assert.Equal(("http://moregames.example/images/gametwo.jpg", G.getLinkToUrl("com.example.gametwo"), "com.example.gamethree", 500),
+			(G.allMoregamesImgData[1], G.allMoregamesLinkData[1], G.FreeCashGames.Single(), G.FreeCashCoins.Single()));
+		PGS.authenticate(); Assert.Equal("playersucess", P.GetString(G.PGS_KEY));
+		PGS.signOut(); Assert.False(P.HasKey(G.PGS_KEY));
+		P.SetString(G.PGS_KEY, "x"); PGS.deviceAccount = null; PGS.authenticate(); Assert.False(P.HasKey(G.PGS_KEY));
+		P.SetString(G.PGS_KEY, "x"); PGS.deviceAccount = "player";
+		Host.LoadScene(Scenes.First); Host.Frame();
+		Assert.Equal((true, false, 2, 2), (PGS.isSignedIn(), G.isNewUser, P.GetInt("gameOpenCount"), P.GetInt("fbloginandinvite")));
+		Hits.Clear(); C.currentLevelThemeNoU5 = 2; C.currentLevelNumberU5 = 4;
+		G.myQuitsfun(); G.myPurchasesfun(); G.myUniquefun(); G.myUniquefun(); G.myClicksfun("c"); G.myMultifun("m");
+		Assert.Equal(new[] { "myQuits/W2L4", "myPurchases/W2L4", "myUnique/W2L4", "Clicks/c", "MultiPlay/m" }, Hits);
+	}
+
+	[Fact]
+	public void GameConfigs2015AnswersCodesPopupsReferrersEmails()
+	{
+		Launch();
+		var g = G.mee; var coins = Scenes.Add<TextMesh>(Scenes.Make("totalcoins"));
+		foreach (var code in new[] { "yes", "yes", "bad", "timuzcoins393" }) g.onPromoCode(code);
+		Assert.Equal((4, true, 10275, "10275"), (Count("showUnityMsg"), Called("showUnityMsg", "Promo Code already used..!"), P.GetInt("totalCoins_BM"), coins.text));
+
+		var got = new List<string>();
+		var events = typeof(G).GetEvents().Where(v => v.EventHandlerType == typeof(G.GoHome)).ToList();
+		events.ForEach(v => v.AddEventHandler(null, (G.GoHome)(() => got.Add(v.Name))));
+		foreach (var (p, a) in new[] { (E.FreeCash, "yes"), (E.Rematch, "yes"), (E.Rematch, "no"), (E.Decline, ""), (E.OpponentQuit, ""),
+			(E.OpponentConnectionLost, ""), (E.YouConnectionLost, ""), (E.updategamenow, "yes"), (E.Default, "Yes"), (E.Default, "no") }) { g.PopupFor = p; g.OnPopupClicked(a); }
+		events.ForEach(v => typeof(G).GetField(v.Name, BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null));
+		Assert.Equal("DownloadFreeCashGame GotRematchEvent DeclinedRematchEvent GoHomeEvent MultiPlayerWonEvent MultiPlayerWonEvent MultiPlayerFailEvent", string.Join(" ", got));
+		Assert.Equal(new[] { G.getLinkToUrl("com.example.gamethree"), "market://details?id=" }, Host.OpenedUrls);
+		Assert.Equal(("com.example.gamethree", C.mee.unlockAllBikeID, E.Default), (P.GetString("IsGameInstalling"), GoogleIAB.requested.Single(), g.PopupFor));
+
+		g.myreferrer("site_ad"); Host.Frame(); g.myreferrer("");
+		Assert.Contains(Host.Log, l => l.EndsWith("trying now..=site_ad"));
+		Host.Frame(); P.SetString("sentref", "yes"); g.myreferrer("other");
+		g.OnEmail("a@b.c"); g.OnEmail("no");
+		Assert.Equal(("yes", 2), (P.GetString("sentref"), Host.Log.Count(l => l.Contains(" email "))));
+	}
+
+	[Fact]
+	public void ExitPageTogglesPerSceneOpensLinkMailsFeedback()
+	{
+		string url = Serve();
+		Launch(g => g.xmlPaths3 = url + "c.xml"); var e = ExitPageImage.obj;
+		Assert.False(e.exitPop.activeSelf || e.ingameExitPop.activeSelf || e.editorExitPop.activeSelf);
+		Assert.All(new[] { e.img, e.img2, e.leditorImage }, i => Assert.Equal(5, i.overrideSprite.texture.height));
+		e.AfterClick(); Assert.Equal(url + "exit", Host.OpenedUrls.Single());
+		Host.Run(2.5f); e.Show();
+		Assert.True(e.gameObject.activeSelf && C.ismoreGamesShowing);
+		e.ExitNo(); Assert.False(e.gameObject.activeSelf || C.ismoreGamesShowing);
+		e.showMoreGames(); Assert.True(e.moregamesPop.activeSelf && e.MoreGames.text == "More\nGames");
+		e.Show(); Assert.False(e.moregamesPop.activeSelf);
+		Host.Scene("LevelEditor", () => Scenes.Add<LevelEditorController>(Scenes.Make("LEDITOR_CONTROLLER")));
+		Host.LoadScene("LevelEditor"); e.Show();
+		Assert.True(e.editorExitPop.activeSelf && Time.timeScale == 0);
+		e.Hide(); Assert.True(!e.gameObject.activeSelf && Time.timeScale == 1);
+		P.SetInt("levelsUnlocked_WA", 4); e.FeedBack();
+		Assert.True(Called("sendGmail", "Bike Racing FeedbackStandard UID=", "\n\n\nLevels Unlocked=4_0 UID=,\n."));
+	}
+
+	[Fact]
+	public void LanguageSetupReadsTheTableAndSwitchesLanguages()
+	{
+		Launch(); var l = languageSetup.langObj;
+		Assert.Equal(("english", "english", "More\nGames", ""), (l.languagesList.Single(), P.GetString("selectedLanguage"), l.getNsetText("more"), l.getNsetText("missing")));
+		int raised = 0; languageSetup.langSetup count = () => raised++;
+		languageSetup.languageSetupEvent += count;
+		P.SetString("selectedLanguage", "french"); l.ExecuteText("key\tEnglish\tFrench\nyes\tYes\tOui");
+		Assert.Equal("Oui", l.getNsetText("yes"));
+		l.setLanguage("English"); l.setLanguage("german");
+		languageSetup.languageSetupEvent -= count;
+		Assert.Equal((2, "Yes", true), (raised, l.getNsetText("yes"), Host.Log.Contains("Error: Language not found")));
+	}
+
+	[Fact]
+	public void SharingReachesTheDeviceAndMoreGamesAwaitsItsImage()
+	{
+		var c = Launch(g => g.xmlPaths3 = Serve() + "c.xml"); A.Calls.Clear();
+		c.ShareNativePopup("l", "G", "D", "");
+		c.shareWhatsapp("w"); c.shareTwitter("t"); c.shareFBMessenger("f");
+		c.showCustomPopup("m", "y", "n"); c.showCustomPopup("m", "y", "n", "T");
+		c.usePromoCode("p", "c");
+		var tex = new Texture2D(2, 3); C.StartShareIntent("c", "m", tex);
+		Assert.Equal("nativeshare:l,G\nD shareWhatsapp:w shareTwitter:t shareFBMessenger:f SHOWPOPUP:m,y,n SHOWPOPUP:m,y,n,T showPromoCode:p,c "
+			+ "StartShareIntentMedia:c,m,," + Convert.ToBase64String(tex.EncodeToPNG()) + ",,False,0", string.Join(" ", A.Calls.Select(x => x.method + ":" + string.Join(",", x.args))));
+		C.moreGames(); var e = ExitPageImage.obj;
+		Assert.True(e.moregamesPop.activeSelf && e.MoreGames.text == "More\nGames" && e.mgImg1.overrideSprite.texture.width == 3);
+	}
+}

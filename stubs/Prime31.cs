@@ -25,10 +25,14 @@ namespace Prime31
         public static List<string> unlocked = new List<string>();
         public static Dictionary<string, long> bestScores = new Dictionary<string, long>();
 
+        // The service answers in the next frame, as the plugin answers later.
         public static void authenticate()
         {
-            if (deviceAccount != null) { signedInAccount = deviceAccount; GPGManager.Succeeded(deviceAccount); }
-            else GPGManager.Failed("no account");
+            Host.Later(() =>
+            {
+                if (deviceAccount != null) { signedInAccount = deviceAccount; GPGManager.Succeeded(deviceAccount); }
+                else GPGManager.Failed("no account");
+            });
         }
 
         public static bool isSignedIn() { return signedInAccount != null; }

@@ -111,9 +111,9 @@ public class ConfigTests
 			P.GetInt(GameEnums.Keys), P.GetInt(GameEnums.missionsUnlocked), P.GetInt("gameOpenCount"), P.GetInt("fbloginandinvite"), G.isNewUser));
 		Assert.Equal(("http://moregames.example/images/gametwo.jpg", G.getLinkToUrl("com.example.gametwo"), "com.example.gamethree", 500),
 			(G.allMoregamesImgData[1], G.allMoregamesLinkData[1], G.FreeCashGames.Single(), G.FreeCashCoins.Single()));
-		PGS.authenticate(); Assert.Equal("playersucess", P.GetString(G.PGS_KEY));
+		PGS.authenticate(); Host.Frame(); Assert.Equal("playersucess", P.GetString(G.PGS_KEY));
 		PGS.signOut(); Assert.False(P.HasKey(G.PGS_KEY));
-		P.SetString(G.PGS_KEY, "x"); PGS.deviceAccount = null; PGS.authenticate(); Assert.False(P.HasKey(G.PGS_KEY));
+		P.SetString(G.PGS_KEY, "x"); PGS.deviceAccount = null; PGS.authenticate(); Host.Frame(); Assert.False(P.HasKey(G.PGS_KEY));
 		P.SetString(G.PGS_KEY, "x"); PGS.deviceAccount = "player";
 		Host.LoadScene(Scenes.First); Host.Frame();
 		Assert.Equal((true, false, 2, 2), (PGS.isSignedIn(), G.isNewUser, P.GetInt("gameOpenCount"), P.GetInt("fbloginandinvite")));

@@ -25,7 +25,7 @@ public class EditorTests
         Host.Scene("LEVEL_USERS", () => Build("ULEVELS_CONTROLLER"));
         Host.LoadScene(First);
         Host.Run(3);
-        PlayGameServices.authenticate(); // signed in on the menu
+        PlayGameServices.authenticate(); Host.Frame(); // signed in on the menu
         Play.Load(scene);
         return server;
     }

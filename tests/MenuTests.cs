@@ -44,20 +44,16 @@ public class MenuTests
         PlayGameServices.signOut();
         Assert.Equal("signed out", Skin(m));
 
-        PlayGameServices.deviceAccount = null;
-        m.showAchivs(); m.showLBs();
-        PlayGameServices.deviceAccount = "player";
         m.Open(); Host.Run(2.1f);
         Assert.Equal("signed out", Skin(m));
+        m.showAchivs(); m.showLBs();
         Assert.Equal(0, PlayGameServices.achievementsShown);
-        m.SignInOrOut();
+        Host.Frame();
         Assert.Equal("signed in", Skin(m));
         Assert.True(PlayerPrefs.HasKey("PGSSignedIn"));
-        Assert.Equal(1, PlayGameServices.achievementsShown);
-        Assert.Equal(1, PlayGameServices.leaderboardsShown);
+        Assert.Equal((1, 1), (PlayGameServices.achievementsShown, PlayGameServices.leaderboardsShown));
         m.showAchivs(); m.showLBs();
-        Assert.Equal(2, PlayGameServices.achievementsShown);
-        Assert.Equal(2, PlayGameServices.leaderboardsShown);
+        Assert.Equal((2, 2), (PlayGameServices.achievementsShown, PlayGameServices.leaderboardsShown));
         m.SignInOrOut();
         Assert.Equal("signed out", Skin(m));
         Assert.False(PlayGameServices.isSignedIn() || PlayerPrefs.HasKey("PGSSignedIn"));
@@ -65,6 +61,8 @@ public class MenuTests
         BS_Menu.isFromNextscene = true;
         Go(Scenes.Menu);
         Assert.True(Open(Menu_BikeMaster.instance));
+        Menu_BikeMaster.instance.SignInOrOut(); Host.Frame();
+        Assert.Equal("signed in", Skin(Menu_BikeMaster.instance));
     }
 
     [Fact]

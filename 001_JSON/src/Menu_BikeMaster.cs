@@ -38,12 +38,24 @@ public class Menu_BikeMaster : MonoBehaviour
 
         moveValue = Screen.height * 0.2f;
         changeSignInSkin();
-        GPGManager.userSignedOutEvent += () => changeSignInSkin();
+        GPGManager.userSignedOutEvent += signedOut;
         GPGManager.authenticationSucceededEvent += changeSignInSkin;
         if (!BS_Menu.isFromNextscene)
         {
             Close();
         }
+    }
+
+    void signedOut()
+    {
+        changeSignInSkin();
+    }
+
+    // A menu that is gone no longer answers sign-in and sign-out.
+    void OnDestroy()
+    {
+        GPGManager.userSignedOutEvent -= signedOut;
+        GPGManager.authenticationSucceededEvent -= changeSignInSkin;
     }
 
     void checkAuthentication()

@@ -26,6 +26,7 @@ namespace UnityEngine
         static string pendingScene;
         static Vector2? pendingClick;
         static readonly List<KeyCode> pendingKeys = new List<KeyCode>();
+        static readonly List<Action> later = new List<Action>();
 
         /// <summary>Every Debug line, as "Log: ...", "Warning: ..." or "Error: ...".</summary>
         public static readonly List<string> Log = new List<string>();
@@ -42,7 +43,7 @@ namespace UnityEngine
                 try { DestroyNow(g); } catch (Exception) { }
             objects.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear();
             scenes.Clear(); sceneOrder.Clear(); Log.Clear(); OpenedUrls.Clear();
-            building = 0; pendingScene = null; pendingClick = null; pendingKeys.Clear(); QuitRequested = false;
+            building = 0; pendingScene = null; later.Clear(); pendingClick = null; pendingKeys.Clear(); QuitRequested = false;
             PlayerPrefs.DeleteAll(); Time.Reset(); Input.Reset(); Shader.keywords.Clear();
             RenderSettings.skybox = null; RenderSettings.fog = false; RenderSettings.ambientSkyColor = Color.black;
             AudioListener.volume = 1; Application.loadedLevelName = ""; Application.loadedLevel = 0;
@@ -74,6 +75,8 @@ namespace UnityEngine
 
         internal static string SceneName(int index) => index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : "";
         internal static void RequestLoad(string name) => pendingScene = name;
+        /// <summary>For an outside service's answer: runs at the start of the next frame.</summary>
+        internal static void Later(Action answer) => later.Add(answer);
 
         /// <summary>Ends the scene's objects but those kept by DontDestroyOnLoad, then builds scene <paramref name="name"/>.</summary>
         public static void LoadScene(string name)
@@ -97,6 +100,8 @@ namespace UnityEngine
             Time.Advance(1f / 60);
             Input.BeginFrame(pendingClick, pendingKeys);
             pendingClick = null; pendingKeys.Clear();
+            var answers = later.ToList(); later.Clear();
+            foreach (var answer in answers) answer();
             for (var todo = Behaviours().Where(b => !b.started && b.enabled).ToList(); todo.Count > 0; todo = Behaviours().Where(b => !b.started && b.enabled).ToList())
                 foreach (var b in todo)
                 {

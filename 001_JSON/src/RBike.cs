@@ -4,11 +4,10 @@
  */
 using UnityEngine;
 
-public class RBike : MonoBehaviour
+public class RBike : RBike_Upgrade
 {
     public static RBike obj;
     public bool isEditor;
-    public Renderer helmet, jacket, pant;
 
     void Awake()
     {
@@ -21,21 +20,6 @@ public class RBike : MonoBehaviour
         {
             transform.position = GameController.savepoint;
         }
-    }
-
-    public void SetHelmetTexture(Texture t)
-    {
-        helmet.material.mainTexture = t;
-    }
-
-    public void SetCharJacketTexture(Texture t)
-    {
-        jacket.material.mainTexture = t;
-    }
-
-    public void SetCharPantTexture(Texture t)
-    {
-        pant.material.mainTexture = t;
     }
 
     public void Exploid()

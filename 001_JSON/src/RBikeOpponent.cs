@@ -1,24 +1,8 @@
 /*
- * The opponent's bike in a multiplayer race: dresses its rider; DemoGUI moves it.
+ * The opponent's bike in a multiplayer race: dresses its rider as a menu bike does; DemoGUI moves it.
  */
 using UnityEngine;
 
-public class RBikeOpponent : MonoBehaviour
+public class RBikeOpponent : RBike_Upgrade
 {
-    public Renderer helmet, jacket, pant;
-
-    public void SetHelmetTexture(Texture t)
-    {
-        helmet.material.mainTexture = t;
-    }
-
-    public void SetCharJacketTexture(Texture t)
-    {
-        jacket.material.mainTexture = t;
-    }
-
-    public void SetCharPantTexture(Texture t)
-    {
-        pant.material.mainTexture = t;
-    }
 }

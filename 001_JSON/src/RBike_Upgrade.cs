@@ -1,5 +1,6 @@
 /*
- * The bike shown on the menu's upgrade page: dresses its rider with the chosen textures.
+ * The bike shown on the menu's upgrade page: dresses its rider with the chosen textures (the race's
+ * bikes, RBike and RBikeOpponent, dress theirs the same way).
  */
 using UnityEngine;
 

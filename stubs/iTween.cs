@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -72,6 +73,7 @@ public class iTween : MonoBehaviour
         clock += Time.deltaTime;
         if (clock < delay) return;
         if (!started) Begin();
+        if (stopped) return;
         float p = time > 0f ? (clock - delay) / time : 1f;
         if (p >= 1f) { Apply(1f); End(); }
         else Apply(Ease(ease, p));
@@ -80,9 +82,14 @@ public class iTween : MonoBehaviour
     void Begin()
     {
         started = true;
-        // As iTween: a newly started tween replaces a running one of the same kind on the object.
+        // As iTween: a newly started tween replaces a running one of the same kind on the object,
+        // but gives way to one with the very same arguments (a call repeated every frame).
         foreach (var t in live.ToArray())
-            if (t != this && t && t.started && t.kind == kind && t.gameObject == gameObject) t.End();
+            if (t != this && t && t.started && t.kind == kind && t.gameObject == gameObject)
+            {
+                if (t.args.Count == args.Count && args.Keys.Cast<object>().All(k => t.args.Contains(k) && Equals(t.args[k], args[k]))) { End(); return; }
+                t.End();
+            }
         if (!from) { a = Current(); b = Target(a); }
         if (kind == Kind.Rotate) b = new Vector3(a.x + Turn(a.x, b.x), a.y + Turn(a.y, b.y), a.z + Turn(a.z, b.z));
     }

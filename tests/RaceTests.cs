@@ -8,8 +8,8 @@ public class RaceTests
     static GameObject Body => RBike.obj.transform.Find("BikeCollisionBody").gameObject;
     static int Pref(string k) => PlayerPrefs.GetInt(k);
     static string Scene => Application.loadedLevelName;
-    static GameController Gc => GameController.Instance;
-    static bool On(string n) => GameObject.Find(n);
+    static GameController Controller => GameController.Instance;
+    static bool Shown(string name) => GameObject.Find(name);
     static int Fails => GameController.totalFails;
     static void Go() { Play.Fresh(); Play.Load(Race); }
     static void Back() { Host.Press(KeyCode.Escape); Host.Frame(); }
@@ -18,7 +18,7 @@ public class RaceTests
     static LevelComplte_BikeMaster Done()
     {
         Host.Trigger2D(GameObject.Find("Finish"), Body); Host.Frame();
-        return Gc.levelCompletePage;
+        return Controller.levelCompletePage;
     }
 
     [Fact]
@@ -28,10 +28,10 @@ public class RaceTests
         Host.Scene(Race, () => { BuildRace(); Play.Find<LevelsManager>("LevelsManager").levels = new[] { LevelPrefab("A"), LevelPrefab("B") }; });
         LevelsManager.levelToLoad = 1; RenderSettings.fog = true;
         Play.Load(Race);
-        Assert.True(On("B(Clone)") && On("World1Set") && !On("World2Set") && !RenderSettings.fog && RenderSettings.skybox.name == "Sky1");
+        Assert.True(Shown("B(Clone)") && Shown("World1Set") && !Shown("World2Set") && !RenderSettings.fog && RenderSettings.skybox.name == "Sky1");
         SelectWorld_BM.selectedWorld = 2; LevelsManager.levelToLoad = 0;
         Play.Load(Race);
-        Assert.True(On("Level1_W2(Clone)") && On("World2Set") && !On("World1Set") && RenderSettings.skybox.name == "Sky2");
+        Assert.True(Shown("Level1_W2(Clone)") && Shown("World2Set") && !Shown("World1Set") && RenderSettings.skybox.name == "Sky2");
     }
 
     [Fact]
@@ -58,9 +58,9 @@ public class RaceTests
         });
         var shape = GameObject.Find("BombShape");
         Host.Trigger2D(shape, Body); Host.Frame();
-        Assert.True(On("Bomb"));
+        Assert.True(Shown("Bomb"));
         Host.Trigger2D(shape, Make("coll_rear_wheel")); Host.Frame();
-        Assert.True(Fails == 1 && Gc.levelFailPage.gameObject.activeSelf && !On("Bomb"));
+        Assert.True(Fails == 1 && Controller.levelFailPage.gameObject.activeSelf && !Shown("Bomb"));
         Assert.Equal(new Vector3(30, 2, 0), GameObject.Find("FireExplosion(Clone)").transform.position);
         Assert.Same(s.source2Clips[7], s.source2.clip);
     }
@@ -75,16 +75,16 @@ public class RaceTests
         Host.Trigger2D(save, Make("coll_front_wheel"));
         Host.Trigger2D(star, Make("Rock")); Host.Frame();
         Assert.Equal(Vector3.one, GameController.savepoint);
-        Assert.True(On("Star"));
+        Assert.True(Shown("Star"));
         Host.Trigger2D(save, Body);
         Assert.Equal((new Vector3(100, 0, 0), Color.white, Color.green), (GameController.savepoint, lamp.color, Play.Find<Light>("SaveLight").color));
         lamp.color = Color.red;
         Host.Trigger2D(save, Body);
         Assert.Equal(Color.red, lamp.color);
         Host.Trigger2D(star, Body); Host.Frame();
-        Assert.Equal((false, 1), (On("Star"), GameController.starsCollected));
+        Assert.Equal((false, 1), (Shown("Star"), GameController.starsCollected));
         RBike.obj.Exploid();
-        Gc.levelFailPage.Replay();
+        Controller.levelFailPage.Replay();
         Host.Frame(); Host.Frame();
         Assert.Equal(new Vector3(100, 0, 0), RBike.obj.transform.position);
     }
@@ -99,11 +99,11 @@ public class RaceTests
             LevelsManager.levelToLoad = lvl; LevelSelection_BikeMaster.SelectedLevel = sel; GameController.starsCollected = 3;
             var p = Done();
             Assert.True(GameController.isLevelCompleted && p.gameObject.activeSelf);
-            Assert.Equal(("Levelcomplete", has, sel != 4), (Gc.Gamestatus, Pref(StoreManager.LevelsData), p.canShare.isOn));
+            Assert.Equal(("Levelcomplete", has, sel != 4), (Controller.Gamestatus, Pref(StoreManager.LevelsData), p.canShare.isOn));
         }
         Done();
         Assert.Equal(2000, Pref(StoreManager.TotalCoins));
-        Gc.levelCompletePage.NextLevel(); Host.Frame();
+        Controller.levelCompletePage.NextLevel(); Host.Frame();
         Assert.Equal((Menu, 1, true, 0), (Scene, AllMenuController_BikeMaster.startwithPage, BS_Menu.isNextLevelClicked, GameController.starsCollected));
     }
 
@@ -111,7 +111,7 @@ public class RaceTests
     public void LevelCompleteDailyRewardAndButtons()
     {
         Go();
-        var p = Gc.levelCompletePage;
+        var p = Controller.levelCompletePage;
         p.objectsType2 = new[] { Make("A"), Make("B"), Make("C") };
         p.dailyChallangeObject = Make("Daily", null, false);
         DailyChallangePage_BM.isDailyChalLevelPlaying = DailyChallengeTimer.DailyChallangeActive = true;
@@ -143,12 +143,12 @@ public class RaceTests
         Audiomanger a = null;
         Host.Build(() => a = Add<Audiomanger>(Add<AudioSource>(Make("Audio")).gameObject, m => m.failSound = new AudioClip()));
         RBike.obj.Exploid();
-        var f = Gc.levelFailPage;
+        var f = Controller.levelFailPage;
         Assert.Contains(f.textToShow.text, new[] { "Try  again now!", "You Failed!", "Track Crash!", "Bike Busted!" });
         Assert.Same(a.failSound, a.GetComponent<AudioSource>().played.Single());
         f.Replay(); Host.Frame();
         Assert.False(f); Assert.Equal((Race, 1), (Scene, Fails));
-        Gc.levelFailPage.GoHome(); Host.Frame();
+        Controller.levelFailPage.GoHome(); Host.Frame();
         Assert.Equal((Menu, 0), (Scene, Fails));
     }
 
@@ -197,17 +197,17 @@ public class RaceTests
         Host.LoadScene("OldFail");
         var p = Play.Find<Levelfail>("Levelfail");
         Assert.False(p.Bg.activeSelf || p.pauseBtn.activeSelf);
-        Assert.Equal(("Levelfail", "_Levelfail"), (Gc.Gamestatus, BackNavController.pageNavigationStr));
+        Assert.Equal(("Levelfail", "_Levelfail"), (Controller.Gamestatus, BackNavController.pageNavigationStr));
         Host.Run(0.6f); Click(424, 360);
         Assert.Equal(("OldFail", true), (Scene, p.Bg.activeSelf));
         Host.Run(0.5f);
         Assert.DoesNotContain("pagesn/LFail", Analytics.hits);
         Click(856, 360);
-        Assert.Equal("Moregames", Gc.Gamestatus);
+        Assert.Equal("Moregames", Controller.Gamestatus);
         Host.Run(1);
         Assert.Contains("pagesn/LFail", Analytics.hits);
         Back();
-        Assert.Equal("Levelfail", Gc.Gamestatus);
+        Assert.Equal("Levelfail", Controller.Gamestatus);
         Back();
         Assert.Equal(Menu, Scene);
         Host.LoadScene("OldFail"); Host.Run(1.1f);

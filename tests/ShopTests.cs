@@ -45,11 +45,11 @@ public class ShopTests
     static Renderer Part(string name, GameObject h) => Add<MeshRenderer>(Make(name, h));
 
     // The player clicks the button.
-    static void Tap(string name) { var r = G(name).GetScreenRect(); Host.Click(new Vector2(r.x + 20, r.y + 20)); Host.Frame(); }
-    static GUITexture G(string name) => Play.Find<GUITexture>(name);
-    static float A(string name) => G(name).color.a;
+    static void Tap(string name) { var r = GuiTexture(name).GetScreenRect(); Host.Click(new Vector2(r.x + 20, r.y + 20)); Host.Frame(); }
+    static GUITexture GuiTexture(string name) => Play.Find<GUITexture>(name);
+    static float Alpha(string name) => GuiTexture(name).color.a;
     static string Text(string name) => Play.Find<GUIText>(name).text;
-    static string BuyArt => G("Buy").texture.name;
+    static string BuyArt => GuiTexture("Buy").texture.name;
     static void Owned() { Assert.Equal("", Text("Cost")); Assert.Equal("Available", BuyArt); }
     static float Y(string name) => GameObject.Find(name).transform.position.y;
     static Texture Worn(Renderer r) => r.material.mainTexture;
@@ -67,8 +67,8 @@ public class ShopTests
         Assert.All(new[] { Likeus, Share, Download, Booster, Pro, Super, Mega }, k => Assert.Equal("false", GetString(k)));
         Assert.Equal("0", Text("Earnedcash"));
         Owned();
-        Assert.Equal(1f, A("Level1")); Assert.Equal(0.3f, A("Level2"), 3);
-        Assert.All(Rows, r => { Assert.Equal(1f, A(r + 1)); Assert.Equal(0.3f, A(r + 2), 3); Assert.Equal(0.3f, A(r + 9), 3); });
+        Assert.Equal(1f, Alpha("Level1")); Assert.Equal(0.3f, Alpha("Level2"), 3);
+        Assert.All(Rows, r => { Assert.Equal(1f, Alpha(r + 1)); Assert.Equal(0.3f, Alpha(r + 2), 3); Assert.Equal(0.3f, Alpha(r + 9), 3); });
     }
 
     [Fact]
@@ -81,8 +81,8 @@ public class ShopTests
         Assert.Equal("700", Text("Earnedcash")); Assert.Equal(700, Cash);
         Assert.Equal("110000001", GetString(Helmetsunlocked));
         Assert.Equal("true", GetString(Likeus));
-        Assert.Equal(1f, A("Level3")); Assert.Equal(0.3f, A("Level4"), 3);
-        Assert.Equal(1f, A("Helmet2")); Assert.Equal(0.3f, A("Helmet3"), 3);
+        Assert.Equal(1f, Alpha("Level3")); Assert.Equal(0.3f, Alpha("Level4"), 3);
+        Assert.Equal(1f, Alpha("Helmet2")); Assert.Equal(0.3f, Alpha("Helmet3"), 3);
     }
 
     [Fact]
@@ -103,7 +103,7 @@ public class ShopTests
         Play.Fresh();
         Shop();
         Tap("Bike3");
-        Assert.Equal("Bike3details", G("Bikedetails").texture.name);
+        Assert.Equal("Bike3details", GuiTexture("Bikedetails").texture.name);
         Assert.Equal(new Vector3(2, 3, 0), GameObject.Find("HelixHealing(Clone)").transform.position);
         Assert.Equal("25000", Text("Cost")); Assert.Equal("BUY", BuyArt);
         Host.Run(0.6f);
@@ -139,7 +139,7 @@ public class ShopTests
         Assert.Equal(3, Menu_OLD.counthelmet);
         Assert.Same(dress.helmets[2], Worn(dress.helmetRenderer));
         Owned();
-        Assert.Equal(1f, A("Helmet3"));
+        Assert.Equal(1f, Alpha("Helmet3"));
 
         Tap("Bike3");
         Tap("Buy");

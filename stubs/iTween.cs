@@ -13,7 +13,7 @@ public class iTween : MonoBehaviour
 
     static readonly List<iTween> live = new List<iTween>();
     Kind kind;
-    bool from, local, started, stopped;
+    bool from, local, begun, stopped;
     Hashtable args;
     float time, delay, clock;
     EaseType ease;
@@ -59,7 +59,7 @@ public class iTween : MonoBehaviour
         {
             // A running tween of the same kind is finished first, so "back to where it was" is its end.
             foreach (var t in live.ToArray())
-                if (t.started && t.kind == kind && t.gameObject == target) { t.Apply(1f); t.End(); }
+                if (t.begun && t.kind == kind && t.gameObject == target) { t.Apply(1f); t.End(); }
             tw.b = tw.Current();
             tw.a = tw.Target(tw.b);
             tw.Set(tw.a);
@@ -72,7 +72,7 @@ public class iTween : MonoBehaviour
         if (stopped) return;
         clock += Time.deltaTime;
         if (clock < delay) return;
-        if (!started) Begin();
+        if (!begun) Begin();
         if (stopped) return;
         float p = time > 0f ? (clock - delay) / time : 1f;
         if (p >= 1f) { Apply(1f); End(); }
@@ -81,11 +81,11 @@ public class iTween : MonoBehaviour
 
     void Begin()
     {
-        started = true;
+        begun = true;
         // As iTween: a newly started tween replaces a running one of the same kind on the object,
         // but gives way to one with the very same arguments (a call repeated every frame).
         foreach (var t in live.ToArray())
-            if (t != this && t && t.started && t.kind == kind && t.gameObject == gameObject)
+            if (t != this && t && t.begun && t.kind == kind && t.gameObject == gameObject)
             {
                 if (t.args.Count == args.Count && args.Keys.Cast<object>().All(k => t.args.Contains(k) && Equals(t.args[k], args[k]))) { End(); return; }
                 t.End();

@@ -13,9 +13,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1;
-        /// <summary>A force over one physics step of 0.02 s.</summary>
-        public void AddForce(Vector3 force) => velocity += force * (0.02f / mass);
+        /// <summary>A force over one physics step of 0.02 s, on a body of mass 1.</summary>
+        public void AddForce(Vector3 force) => velocity += force * 0.02f;
     }
 
     public class Collider : Component
@@ -72,7 +71,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5;
-        public static Camera main => Object.FindObjectOfType<Camera>();
         /// <summary>An orthographic view: the screen's height spans 2 x orthographicSize world units around the camera.</summary>
         public Ray ScreenPointToRay(Vector3 p)
         {
@@ -90,7 +88,7 @@ namespace UnityEngine
         /// <summary>Every clip started on this source, in order.</summary>
         public readonly List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip;
-        public bool loop, mute;
+        public bool loop;
         public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; played.Add(clip); }
@@ -102,7 +100,6 @@ namespace UnityEngine
     public class Shader : Object
     {
         internal static readonly HashSet<string> keywords = new HashSet<string>();
-        public static Shader Find(string name) => new Shader { name = name };
         public static void EnableKeyword(string k) => keywords.Add(k);
         public static void DisableKeyword(string k) => keywords.Remove(k);
         public static bool IsKeywordEnabled(string k) => keywords.Contains(k);
@@ -118,7 +115,6 @@ namespace UnityEngine
         public Material(Shader shader) { this.shader = shader; }
         public void SetVector(string property, Vector4 v) => vectors[property] = v;
         public Vector4 GetVector(string property) => vectors.TryGetValue(property, out var v) ? v : default;
-        public void SetColor(string property, Color c) { if (property == "_Color") color = c; else vectors[property] = new Vector4(c.r, c.g, c.b, c.a); }
     }
 
     public class Renderer : Component
@@ -133,7 +129,6 @@ namespace UnityEngine
     public class Light : Behaviour
     {
         public Color color = Color.white;
-        public float intensity = 1;
     }
 
     public static class RenderSettings
@@ -259,7 +254,7 @@ namespace UnityEngine.UI
         public Font font;
         public int fontSize = 14;
     }
-    public class Image : Graphic { public Sprite sprite, overrideSprite; }
+    public class Image : Graphic { public Sprite overrideSprite; }
     public class Button : MonoBehaviour { public Image image => GetComponent<Image>(); }
     public class Toggle : MonoBehaviour { public bool isOn; }
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
             GameObject g = o is Component c ? c.gameObject : o as GameObject;
             if (g) g.transform.root.gameObject.persistent = true;
         }
-        public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Host.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().ToArray();
     }
@@ -149,7 +148,6 @@ namespace UnityEngine
                 }
             }
         }
-        public bool isActiveAndEnabled => on && gameObject.activeInHierarchy;
     }
 
     public class Coroutine : YieldInstruction
@@ -167,10 +165,7 @@ namespace UnityEngine
         public void InvokeRepeating(string method, float time, float rate) => Host.AddInvoke(this, method, time, rate);
         public void CancelInvoke() => Host.invokes.RemoveAll(i => i.target == this);
         public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.target == this && i.method == method);
-        public bool IsInvoking(string method) => Host.invokes.Any(i => i.target == this && i.method == method);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
-        public void StopAllCoroutines() => Host.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -184,8 +179,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT == null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         internal IEnumerable<Transform> Tree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Tree()));
 

@@ -16,7 +16,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1;
-        public static float realtimeSinceStartup => unscaledTime;
         internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; unscaledTime += dt; frameCount++; }
         internal static void Reset() { time = unscaledTime = deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
@@ -67,10 +66,8 @@ namespace UnityEngine
         public static void DeleteAll() => prefs.Clear();
         public static void Save() { }
         public static int GetInt(string key, int defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0) => prefs.TryGetValue(key, out var v) && v is float f ? f : defaultValue;
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
         public static void SetInt(string key, int value) => prefs[key] = value;
-        public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
     }
 
@@ -133,8 +130,6 @@ namespace UnityEngine
         readonly string scene;
         internal AsyncOperation(string scene) { this.scene = scene; }
         public bool isDone => Application.loadedLevelName == scene;
-        public float progress => isDone ? 1 : 0;
-        public bool allowSceneActivation = true;
     }
 
     /// <summary>Downloads http(s) and file addresses for real; any other address ends with an error.</summary>

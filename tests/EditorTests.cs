@@ -77,7 +77,6 @@ public class EditorTests
     }
 
     static void Hit(string target, string by) => Host.Trigger2D(GameObject.Find(target), GameObject.Find(by));
-    static bool Shown(string name) => GameObject.Find(name) != null;
 
     [Fact]
     public void AFailedRideGoesBackToEditingOrOpensTheFailPage()
@@ -87,8 +86,8 @@ public class EditorTests
             var s = SoundManager.obj;
             Hit("BombShape", "coll_front_wheel");
             Host.Frame();
-            Assert.False(Shown("Bike") || RBike.obj);
-            Assert.True(!MainView.nowinTestMode && Shown("EditUI") && !Shown("TestUI") && !Shown("LevelFail") && ExitPageImage.isLevelFailed);
+            Assert.False(Play.Shown("Bike") || RBike.obj);
+            Assert.True(!MainView.nowinTestMode && Play.Shown("EditUI") && !Play.Shown("TestUI") && !Play.Shown("LevelFail") && ExitPageImage.isLevelFailed);
             Assert.False(s.bgm.isPlaying || s.bikeSound.isPlaying);
             Assert.Equal("c1", s.source1.clip.name);
             Host.Run(0.8f);
@@ -99,7 +98,7 @@ public class EditorTests
         using (Open("LEVEL_USERS"))
         {
             Hit("BombShape", "coll_front_wheel");
-            Assert.True(Shown("LevelFail") && ExitPageImage.isLevelFailed);
+            Assert.True(Play.Shown("LevelFail") && ExitPageImage.isLevelFailed);
         }
     }
 
@@ -118,11 +117,11 @@ public class EditorTests
             Assert.Equal(new Vector3(197, 3, 0), GameObject.Find("Confetti(Clone)").transform.position);
             Host.Run(1.2f);
             Assert.Equal(new Vector3(200, 0, 0), GameObject.Find("End2(Clone)").transform.position);
-            Assert.False(Shown("LevelComplete") || Analytics.hits.Contains("pagesn/LComplete"));
+            Assert.False(Play.Shown("LevelComplete") || Analytics.hits.Contains("pagesn/LComplete"));
             Host.Run(0.2f);
-            Assert.True(Analytics.hits.Contains("pagesn/LComplete") && !Shown("LevelComplete"));
+            Assert.True(Analytics.hits.Contains("pagesn/LComplete") && !Play.Shown("LevelComplete"));
             Host.Run(0.2f);
-            Assert.True(Shown("LevelComplete"));
+            Assert.True(Play.Shown("LevelComplete"));
             Assert.Empty(server.Levels);
         }
         using (var server = Open("LevelEditor"))
@@ -132,7 +131,7 @@ public class EditorTests
             Host.Frame();
             Assert.Empty(PlayGameServices.bestScores);
             Assert.Contains("\"Ramp\"", server.Levels.Values.Single());
-            Assert.False(Shown("Publish"));
+            Assert.False(Play.Shown("Publish"));
         }
     }
 
@@ -145,17 +144,17 @@ public class EditorTests
         var page = Play.Find<LevelComplte_BikeMaster>("LevelComplete");
         server.Levels.Clear();
         page.Publish();
-        Assert.True(Shown("Saving"));
+        Assert.True(Play.Shown("Saving"));
         Host.Frame();
-        Assert.False(Shown("Saving"));
+        Assert.False(Play.Shown("Saving"));
         var code = server.Levels.Keys.Single();
         Assert.Equal(code, Play.Find<Text>("Code").text);
         Assert.Contains("\"Bomb\"", server.Levels[code]);
         page.InviteFriends();
         Assert.Contains(AndroidJavaClass.Calls, c => c.method == "nativeshare");
         page.RetryLevelEditor();
-        Assert.False(LevelEditorController.isLevelCompleted || MainView.nowinTestMode || Shown("LevelComplete"));
-        Assert.True(Shown("EditUI"));
+        Assert.False(LevelEditorController.isLevelCompleted || MainView.nowinTestMode || Play.Shown("LevelComplete"));
+        Assert.True(Play.Shown("EditUI"));
     }
 
     [Fact]
@@ -164,7 +163,7 @@ public class EditorTests
         using (Open("LevelEditor"))
         {
             Host.Pause(true);
-            Assert.True(Shown("Pause") && Time.timeScale == 0);
+            Assert.True(Play.Shown("Pause") && Time.timeScale == 0);
             Play.Find<Pause_BikeMaster>("Pause").Close();
             var exitPop = ExitPageImage.obj.editorExitPop;
             LevelParser.mee.saveToServer(false);
@@ -175,18 +174,18 @@ public class EditorTests
             Assert.True(exitPop.activeSelf);
             Hit("Finish", "BikeCollisionBody");
             Host.Pause(true);
-            Assert.False(Shown("Pause"));
+            Assert.False(Play.Shown("Pause"));
             Play.Find<LevelEditorController>("LEDITOR_CONTROLLER").GoHome();
             Host.Run(0.1f);
             Assert.Equal(Menu, Application.loadedLevelName);
-            Assert.False(Shown("UserLevels"));
+            Assert.False(Play.Shown("UserLevels"));
         }
         using (Open("LEVEL_USERS"))
         {
             Play.Find<LevelEditorController>("ULEVELS_CONTROLLER").Continue_UserLevel();
             Host.Run(0.1f);
             Assert.Equal(Menu, Application.loadedLevelName);
-            Assert.True(Shown("UserLevels"));
+            Assert.True(Play.Shown("UserLevels"));
         }
     }
 
@@ -197,7 +196,7 @@ public class EditorTests
         Tutorialhelp.HelpMode = true;
         Hit("Finish", "BikeCollisionBody");
         Assert.Equal(1, Tutorialhelp.Helpcount);
-        Assert.True(Shown("Help1") && !Shown("Help0") && !LevelEditorController.isLevelCompleted);
+        Assert.True(Play.Shown("Help1") && !Play.Shown("Help0") && !LevelEditorController.isLevelCompleted);
         Tutorialhelp.HelpMode = false;
         Hit("Finish", "coll_front_wheel");
         Assert.False(LevelEditorController.isLevelCompleted);

@@ -32,4 +32,6 @@ static class Play
     }
 
     public static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    public static bool Shown(string name) => GameObject.Find(name) != null;
+    public static float Y(string name) => GameObject.Find(name).transform.position.y;
 }

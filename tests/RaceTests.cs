@@ -9,7 +9,6 @@ public class RaceTests
     static int Pref(string k) => PlayerPrefs.GetInt(k);
     static string Scene => Application.loadedLevelName;
     static GameController Controller => GameController.Instance;
-    static bool Shown(string name) => GameObject.Find(name);
     static int Fails => GameController.totalFails;
     static void Go() { Play.Fresh(); Play.Load(Race); }
     static void Back() { Host.Press(KeyCode.Escape); Host.Frame(); }
@@ -28,10 +27,10 @@ public class RaceTests
         Host.Scene(Race, () => { BuildRace(); Play.Find<LevelsManager>("LevelsManager").levels = new[] { LevelPrefab("A"), LevelPrefab("B") }; });
         LevelsManager.levelToLoad = 1; RenderSettings.fog = true;
         Play.Load(Race);
-        Assert.True(Shown("B(Clone)") && Shown("World1Set") && !Shown("World2Set") && !RenderSettings.fog && RenderSettings.skybox.name == "Sky1");
+        Assert.True(Play.Shown("B(Clone)") && Play.Shown("World1Set") && !Play.Shown("World2Set") && !RenderSettings.fog && RenderSettings.skybox.name == "Sky1");
         SelectWorld_BM.selectedWorld = 2; LevelsManager.levelToLoad = 0;
         Play.Load(Race);
-        Assert.True(Shown("Level1_W2(Clone)") && Shown("World2Set") && !Shown("World1Set") && RenderSettings.skybox.name == "Sky2");
+        Assert.True(Play.Shown("Level1_W2(Clone)") && Play.Shown("World2Set") && !Play.Shown("World1Set") && RenderSettings.skybox.name == "Sky2");
     }
 
     [Fact]
@@ -58,9 +57,9 @@ public class RaceTests
         });
         var shape = GameObject.Find("BombShape");
         Host.Trigger2D(shape, Body); Host.Frame();
-        Assert.True(Shown("Bomb"));
+        Assert.True(Play.Shown("Bomb"));
         Host.Trigger2D(shape, Make("coll_rear_wheel")); Host.Frame();
-        Assert.True(Fails == 1 && Controller.levelFailPage.gameObject.activeSelf && !Shown("Bomb"));
+        Assert.True(Fails == 1 && Controller.levelFailPage.gameObject.activeSelf && !Play.Shown("Bomb"));
         Assert.Equal(new Vector3(30, 2, 0), GameObject.Find("FireExplosion(Clone)").transform.position);
         Assert.Same(s.source2Clips[7], s.source2.clip);
     }
@@ -75,14 +74,14 @@ public class RaceTests
         Host.Trigger2D(save, Make("coll_front_wheel"));
         Host.Trigger2D(star, Make("Rock")); Host.Frame();
         Assert.Equal(Vector3.one, GameController.savepoint);
-        Assert.True(Shown("Star"));
+        Assert.True(Play.Shown("Star"));
         Host.Trigger2D(save, Body);
         Assert.Equal((new Vector3(100, 0, 0), Color.white, Color.green), (GameController.savepoint, lamp.color, Play.Find<Light>("SaveLight").color));
         lamp.color = Color.red;
         Host.Trigger2D(save, Body);
         Assert.Equal(Color.red, lamp.color);
         Host.Trigger2D(star, Body); Host.Frame();
-        Assert.Equal((false, 1), (Shown("Star"), GameController.starsCollected));
+        Assert.Equal((false, 1), (Play.Shown("Star"), GameController.starsCollected));
         RBike.obj.Exploid();
         Controller.levelFailPage.Replay();
         Host.Frame(); Host.Frame();
@@ -236,7 +235,6 @@ public class RaceTests
         Make("Playerpos").transform.position = new Vector3(7, 1, 0);
     }
 
-    static float Y(string n) => GameObject.Find(n).transform.position.y;
     static void Pause() { Click(615, 340); Host.Run(1.1f); }
 
     [Fact]
@@ -253,9 +251,9 @@ public class RaceTests
             Assert.Equal(new Rect(0, 0, 64, 36), Play.Find<GUITexture>(n).pixelInset);
         Host.Run(3);
         Assert.Contains("00:03", GUI.labels);
-        Assert.True(Y("Accelhelp") > 0.2f);
+        Assert.True(Play.Y("Accelhelp") > 0.2f);
         Leveltarget.count = 1; Host.Run(3);
-        Assert.True(Y("Accelhelp") < -1.4f && Y("Brakehelp") > 0);
+        Assert.True(Play.Y("Accelhelp") < -1.4f && Play.Y("Brakehelp") > 0);
         Finishblast.isfinished = true;
         int r = Leveltarget.roundedRestSeconds; Host.Run(2);
         Assert.Equal(r, Leveltarget.roundedRestSeconds);

@@ -51,7 +51,6 @@ public class ShopTests
     static string Text(string name) => Play.Find<GUIText>(name).text;
     static string BuyArt => GuiTexture("Buy").texture.name;
     static void Owned() { Assert.Equal("", Text("Cost")); Assert.Equal("Available", BuyArt); }
-    static float Y(string name) => GameObject.Find(name).transform.position.y;
     static Texture Worn(Renderer r) => r.material.mainTexture;
     static int Cash => GetInt(Earnedcash);
 
@@ -93,8 +92,8 @@ public class ShopTests
         Tap("Level5");
         Host.Run(1.5f);
         Assert.Equal(5, Menu_OLD.Levelnumber);
-        Assert.Equal(-1.5f, Y("LevelSelection"), 3);
-        Assert.Equal(0f, Y("UpgradePage"), 3);
+        Assert.Equal(-1.5f, Play.Y("LevelSelection"), 3);
+        Assert.Equal(0f, Play.Y("UpgradePage"), 3);
     }
 
     [Fact]
@@ -107,9 +106,9 @@ public class ShopTests
         Assert.Equal(new Vector3(2, 3, 0), GameObject.Find("HelixHealing(Clone)").transform.position);
         Assert.Equal("25000", Text("Cost")); Assert.Equal("BUY", BuyArt);
         Host.Run(0.6f);
-        Assert.Equal(-1.16f, Y("BikeBody"), 2);
+        Assert.Equal(-1.16f, Play.Y("BikeBody"), 2);
         Host.Run(2f);
-        Assert.Equal(0.0636f, Y("BikeBody"), 3);
+        Assert.Equal(0.0636f, Play.Y("BikeBody"), 3);
         Assert.Null(GameObject.Find("HelixHealing(Clone)"));
 
         Tap("Bike1");

@@ -102,7 +102,8 @@ namespace UnityEngine
             pendingClick = null; pendingKeys.Clear();
             var answers = later.ToList(); later.Clear();
             foreach (var answer in answers) answer();
-            for (var todo = Behaviours().Where(b => !b.started && b.enabled).ToList(); todo.Count > 0; todo = Behaviours().Where(b => !b.started && b.enabled).ToList())
+            List<MonoBehaviour> todo;
+            while ((todo = Behaviours().Where(b => !b.started && b.enabled).ToList()).Count > 0)
                 foreach (var b in todo)
                 {
                     b.started = true;
@@ -194,7 +195,6 @@ namespace UnityEngine
             switch (c.waitFor)
             {
                 case WaitForSeconds _: return Time.time >= c.resumeAt;
-                case WWW w: return w.isDone;
                 case AsyncOperation a: return a.isDone;
                 case Coroutine inner: return inner.done;
                 default: return true;

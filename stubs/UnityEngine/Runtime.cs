@@ -132,7 +132,8 @@ namespace UnityEngine
         public bool isDone => Application.loadedLevelName == scene;
     }
 
-    /// <summary>Downloads http(s) and file addresses for real; any other address ends with an error.</summary>
+    /// <summary>Downloads http(s) and file addresses for real, before the constructor returns, so
+    /// `yield return www` resumes in the next frame; any other address ends with an error.</summary>
     public class WWW : IDisposable
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
@@ -140,7 +141,6 @@ namespace UnityEngine
         public string url { get; }
         public byte[] bytes { get; private set; } = Array.Empty<byte>();
         public string error { get; private set; }
-        public bool isDone => true;
         public string text => Encoding.UTF8.GetString(bytes);
 
         public WWW(string url) : this(url, null) { }

@@ -50,7 +50,8 @@ public static class Scenes
         Add<GameConfigs2015>(config);
         Add<PlusButtonsAPIExample>(config);
         Add<languageSetup>(Make("Languages"));
-        Add<ImageLoader>(Make("ImageLoader"));
+        Add<ImageLoader>(Make("ImageLoader"), i => i.gamePackageName = "com.example.bikerace");
+        Add<DemoGUI>(Make("DemoGUI"));
         var load = Make("Loading");
         Add<loading>(load, l => l.screen = Make("LoadingScreen", load, false));
     }

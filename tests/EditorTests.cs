@@ -15,7 +15,6 @@ public class EditorTests
     static UserLevelsServer Open(string scene)
     {
         Play.Fresh();
-        Tutorialhelp.HelpMode = false; Tutorialhelp.Helpcount = 0;
         var free = new TcpListener(IPAddress.Loopback, 0);
         free.Start();
         url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
@@ -23,6 +22,11 @@ public class EditorTests
         var server = new UserLevelsServer(url);
         Host.Scene("LevelEditor", () => Build("LEDITOR_CONTROLLER"));
         Host.Scene("LEVEL_USERS", () => Build("ULEVELS_CONTROLLER"));
+        Host.Scene("LevelEditor_tut_new", () =>
+        {
+            Build("LEDITOR_CONTROLLER");
+            Add<Tutorialhelp>(Make("Tutorial"), t => t.helps = new[] { Make("Help0"), Make("Help1", null, false) });
+        });
         Host.LoadScene(First);
         Host.Run(3);
         PlayGameServices.authenticate(); Host.Frame(); // signed in on the menu
@@ -38,7 +42,6 @@ public class EditorTests
         Add<LevelParser>(Make("LevelParser"), p => { p.loadingscreen = Make("Saving", null, false); p.serverUrl = url + "levels"; });
         var fx = new[] { "Confetti", "End0", "End1", "End2" }.Select(Host.Prefab).ToArray();
         Add<GameEffectsControler>(Make("Effects"), g => { g.particleSystems = fx.Take(1).ToArray(); g.EndParticleEffects = fx.Skip(1).ToArray(); });
-        Add<Tutorialhelp>(Make("Tutorial"), t => t.helps = new[] { Make("Help0"), Make("Help1", null, false) });
         Add<AdsManager>(Make("Ads"));
         var clips = Enumerable.Range(0, 8).Select(i => new AudioClip { name = "c" + i }).ToArray();
         var snd = Make("Sound");
@@ -142,6 +145,8 @@ public class EditorTests
         Hit("Finish", "BikeCollisionBody");
         Host.Run(1.6f);
         var page = Play.Find<LevelComplte_BikeMaster>("LevelComplete");
+        Host.Press(KeyCode.Escape); Host.Frame(); // the editor has no GameController
+        Assert.True(page.gameObject.activeSelf && BS_Menu.isNextLevelClicked);
         server.Levels.Clear();
         page.Publish();
         Assert.True(Play.Shown("Saving"));
@@ -164,7 +169,7 @@ public class EditorTests
         {
             Host.Pause(true);
             Assert.True(Play.Shown("Pause") && Time.timeScale == 0);
-            Play.Find<Pause_BikeMaster>("Pause").Close();
+            GameObject.Find("Pause").SetActive(false);
             var exitPop = ExitPageImage.obj.editorExitPop;
             LevelParser.mee.saveToServer(false);
             ExitPageImage.obj.Show();
@@ -192,19 +197,17 @@ public class EditorTests
     [Fact]
     public void TheEditorsFinishShowsTheNextHelpOrCompletesOnce()
     {
-        using var server = Open("LevelEditor");
-        Tutorialhelp.HelpMode = true;
+        using var _ = Open("LevelEditor_tut_new");
         Hit("Finish", "BikeCollisionBody");
         Assert.Equal(1, Tutorialhelp.Helpcount);
         Assert.True(Play.Shown("Help1") && !Play.Shown("Help0") && !LevelEditorController.isLevelCompleted);
-        Tutorialhelp.HelpMode = false;
         Hit("Finish", "coll_front_wheel");
         Assert.False(LevelEditorController.isLevelCompleted);
         Hit("Finish", "BikeCollisionBody");
         Hit("Finish", "BikeCollisionBody");
         Host.Frame();
         Assert.True(LevelEditorController.isLevelCompleted);
-        Assert.Single(server.Levels); // completed once
+        Assert.Single(Host.Log, l => l.EndsWith("editor complete...."));
     }
 
     [Fact]

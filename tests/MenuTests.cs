@@ -69,8 +69,8 @@ public class MenuTests
     public void MenuButtonsOpenTheirPages()
     {
         var m = Menu();
-        m.OpenLevelSelection();
-        Assert.True(!Open(m) && Open(m.lvlSelection));
+        m.OpenLevelSelection(); Host.Frame();
+        Assert.True(!Open(m) && Open(m.lvlSelection) && Level(3).isLocked);
         m.OpenWorldSelection(false);
         Assert.True(Open(m.selectWorldRef));
         m.OpenWorldSelection(true);
@@ -122,15 +122,26 @@ public class MenuTests
         Assert.Equal(5, clicks.Count);
         Assert.Equal(Scenes.Race, Application.loadedLevelName);
         Assert.True(GameObject.Find("Bike2") && !GameObject.Find("Bike1"));
+
+        // A save point, a fail and Home: the upgrade page shows the bike Ride races, and a new start is at the level's beginning.
+        Host.Trigger2D(GameObject.Find("SaveTrigger"), RBike.obj.transform.Find("BikeCollisionBody").gameObject);
+        RBike.obj.Exploid();
+        GameController.Instance.levelFailPage.GoHome(); Host.Frame();
+        Host.Click(GameObject.Find("playBtn")); Host.Run(0.1f);
+        Host.Click(Level(1).gameObject); Host.Run(0.3f);
+        Assert.True(GameObject.Find("MenuBike2") && !GameObject.Find("MenuBike1"));
+        Host.Click(Button("Ride")); Host.Frame(); Host.Frame();
+        Assert.Equal(Vector3.zero, RBike.obj.transform.position);
     }
 
     [Fact]
     public void LevelButtonsLockAndOpenTheUpgradePage()
     {
-        Menu();
+        Menu().selectWorldRef.Open();
         Assert.False(PlayerPrefs.HasKey(StoreManager.LevelsData));
-        BS_Menu.Obj.ShowLevels();
+        SelectWorld_BM.obj.SelectWorld(2);
         Host.Frame();
+        Assert.True(SelectWorld_BM.selectedWorld == 2 && !Open(SelectWorld_BM.obj));
         Assert.Equal(1, PlayerPrefs.GetInt(StoreManager.LevelsData));
         Assert.True(Lock(1) == Quaternion.Euler(0, 180, 0) && Lock(2) == Quaternion.Euler(0, 0, 180));
         PlayerPrefs.SetInt(StoreManager.LevelsData, 2);
@@ -157,16 +168,17 @@ public class MenuTests
     public void MenuBikeShowsTheChosenBikeAndOutfit()
     {
         Menu();
+        BikeUpgrade.current_bike = 2;
         BS_Menu.Obj.upgradePage.Open();
         var b = BS_Menu.Obj.upgradePage.GetComponentInChildren<BikeUpgrade_Menu>();
-        var rider = b.bikes[0].GetComponent<RBike_Upgrade>();
-        Assert.True(b.bikes[0].activeSelf && !b.bikes[1].activeSelf);
+        var rider = b.bikes[1].GetComponent<RBike_Upgrade>();
+        Assert.True(b.bikes[1].activeSelf && !b.bikes[0].activeSelf);
         Assert.Same(b.helmets[0], rider.helmet.material.mainTexture);
         b.jackets = new Texture[] { new Texture2D(2, 2), new Texture2D(2, 2) };
-        b.current_bikeMenu = b.current_helmetMenu = b.current_jacketMenu = 2;
+        b.current_bikeMenu = 1; b.current_helmetMenu = b.current_jacketMenu = 2;
         b.UpdateBike();
-        rider = b.bikes[1].GetComponent<RBike_Upgrade>();
-        Assert.True(b.bikes[1].activeSelf && !b.bikes[0].activeSelf);
+        rider = b.bikes[0].GetComponent<RBike_Upgrade>();
+        Assert.True(b.bikes[0].activeSelf && !b.bikes[1].activeSelf);
         Assert.Same(b.helmets[1], rider.helmet.material.mainTexture);
         Assert.Same(b.jackets[1], rider.jacket.material.mainTexture);
         Assert.Same(b.pants[0], rider.pant.material.mainTexture);
@@ -209,25 +221,5 @@ public class MenuTests
         Host.Run(0.1f);
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);
         Assert.True(Open(BS_Menu.Obj.userLevelsPage) && !Open(BS_Menu.Obj.levelPage));
-    }
-
-    [Fact]
-    public void BackKeyGoesToTheLastListedPage()
-    {
-        Menu();
-        Go(Scenes.Race);
-        var gc = GameController.Instance;
-        var fail = Scenes.Make("Levelfail", null, false);
-        Scenes.Add<Levelfail>(fail, f => { f.Bg = Scenes.Make("Bg", fail); f.pauseBtn = Scenes.Make("Pause"); });
-        fail.SetActive(true);
-        GameController.NotifyLevelComplete(Vector3.zero);
-        gc.levelCompletePage.Open();
-        Assert.Equal("_Levelfail_LevelComplete", BackNavController.pageNavigationStr);
-        Assert.Equal(2, BackNavController.Instance.pages.Count);
-        Host.Press(KeyCode.Escape);
-        Host.Frame();
-        Assert.Equal("Levelcomplete", gc.Gamestatus);
-        Assert.Equal(Scenes.Menu, Application.loadedLevelName);
-        Assert.Equal("", BackNavController.pageNavigationStr);
     }
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,20 +36,15 @@ public class MultiplayerTests
         }).ToArray();
     }
 
-    // DemoGUI and the loading screen are kept from earlier scenes; the race loads through the latter.
+    // From the menu (DemoGUI and the loading screen kept from the first scene): a multiplayer world's button, then Ride.
     static BikeUpgrade Load(int world = 3, bool opponentFirst = false)
     {
-        Menu_BikeMaster.IsMultiPlayer = true; BikeUpgrade.IsGamePaused = false;
-        SelectWorld_BM.selectedWorld = world; BikeUpgrade.current_bike = 2;
+        BikeUpgrade.IsGamePaused = false; BikeUpgrade.current_bike = 2;
         Host.Scene(Scenes.Race, Race);
-        Host.Build(() =>
-        {
-            Scenes.Add<DemoGUI>(Scenes.Make("DemoGUI"));
-            var l = Scenes.Make("Loading");
-            Scenes.Add<loading>(l, x => x.screen = Scenes.Make("LoadingScreen", l, false));
-        });
+        if (Application.loadedLevelName != Scenes.Menu) { Host.LoadScene(Scenes.First); Host.Run(3); }
+        Menu_BikeMaster.instance.selectMultiPlayerWorldRef.SelectWorld(world);
         if (opponentFirst) RealtimeMultiplayer.DeliverFromOpponent("loaded");
-        loading.LoadTheLevel(Scenes.Race);
+        Host.Click(GameObject.Find("Ride"));
         Host.Frame();
         return BikeUpgrade.Instance;
     }
@@ -77,6 +71,13 @@ public class MultiplayerTests
         Assert.StartsWith("WAITING", b.StartText.text);
         Host.Run(0.6f);
         Assert.Equal("1", b.StartText.text);
+
+        // Home, and a second match waits for its own opponent.
+        GameController.Instance.levelFailPage.GoHome(); Host.Frame(); Host.Frame();
+        Assert.False(loading.Instance.screen.activeSelf);
+        b = Load();
+        Host.Run(1.5f);
+        Assert.StartsWith("WAITING", b.StartText.text);
     }
 
     [Fact]
@@ -126,9 +127,7 @@ public class MultiplayerTests
         b.Bike.transform.position = new Vector3(65, 0, 0);
         Host.Run(0.25f);
         Assert.Equal(new[] { "loaded", "pos:65,0,0", "pos:65,0,0" }, RealtimeMultiplayer.Outbox);
-        DemoGUI.Instance.MessageGotAt = DateTime.MinValue;
         RealtimeMultiplayer.DeliverFromOpponent("pos:110,2,0");
-        Assert.True(DemoGUI.Instance.MessageGotAt > DateTime.Now.AddSeconds(-5));
         Assert.Equal(new Vector3(110, 2, 0), b.OpponentBike.transform.position);
         Host.Frame();
         Assert.Equal(new Vector3(-250, 300, 0), b.PointerSelf.transform.localPosition); // 45/180

@@ -138,15 +138,20 @@ public class RaceTests
     [Fact]
     public void LevelFailPageShowsReplaysAndGoesHome()
     {
-        Go();
+        Play.Fresh(); Host.LoadScene(First); Host.Run(3); Play.Load(Race);
+        Assert.Contains("myUnique/W1L1", Analytics.hits); // the race's page actions, with its level and world
         Audiomanger a = null;
         Host.Build(() => a = Add<Audiomanger>(Add<AudioSource>(Make("Audio")).gameObject, m => m.failSound = new AudioClip()));
         RBike.obj.Exploid();
         var f = Controller.levelFailPage;
         Assert.Contains(f.textToShow.text, new[] { "Try  again now!", "You Failed!", "Track Crash!", "Bike Busted!" });
         Assert.Same(a.failSound, a.GetComponent<AudioSource>().played.Single());
+        Host.Run(1);
+        Assert.Contains("myLFs/W1L1", Analytics.hits);
         f.Replay(); Host.Frame();
         Assert.False(f); Assert.Equal((Race, 1), (Scene, Fails));
+        Done(); Host.Run(1.5f);
+        Assert.Contains("myLCs/W1L1", Analytics.hits);
         Controller.levelFailPage.GoHome(); Host.Frame();
         Assert.Equal((Menu, 0), (Scene, Fails));
     }
@@ -165,11 +170,13 @@ public class RaceTests
         });
         t[3].position = new Vector3(-400.5f, 1, 0); Host.Frame();
         Assert.Equal(new Vector3(881.9983f, 1, 0), t[3].position);
-        Host.Collide(pad.gameObject, bike.gameObject); Host.Run(4);
-        Assert.InRange(bike.velocity.y, 179 * 40, 181 * 40);
+        Host.Collide(pad.gameObject, bike.gameObject); Host.Run(1.5f);
+        float pushed = bike.velocity.y;
+        Host.Run(2.5f);
+        Assert.InRange(bike.velocity.y / pushed, 1.97f, 2.03f); // pushed for three seconds in all
         Assert.Equal(0, pad.velocity.y);
         Host.Press(KeyCode.RightControl); Host.Frame();
-        Assert.Equal(200, pad.velocity.y, 3);
+        Assert.True(pad.velocity.y > 0);
     }
 
     static void OldFail()

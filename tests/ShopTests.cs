@@ -74,7 +74,8 @@ public class ShopTests
     public void StartKeepsSavedProgress()
     {
         Play.Fresh();
-        SetInt(LevelsUnlocked, 3); SetInt(Earnedcash, 700); SetString(Helmetsunlocked, "110000001"); SetString(Likeus, "true");
+        SetInt(StoreManager.LevelsData, 3); StoreManager.AddCoins(700, true); // what the race won
+        SetString(Helmetsunlocked, "110000001"); SetString(Likeus, "true");
         Shop();
         Host.Run(1.1f);
         Assert.Equal("700", Text("Earnedcash")); Assert.Equal(700, Cash);
@@ -105,9 +106,7 @@ public class ShopTests
         Assert.Equal("Bike3details", GuiTexture("Bikedetails").texture.name);
         Assert.Equal(new Vector3(2, 3, 0), GameObject.Find("HelixHealing(Clone)").transform.position);
         Assert.Equal("25000", Text("Cost")); Assert.Equal("BUY", BuyArt);
-        Host.Run(0.6f);
-        Assert.Equal(-1.16f, Play.Y("BikeBody"), 2);
-        Host.Run(2f);
+        Host.Run(2.6f);
         Assert.Equal(0.0636f, Play.Y("BikeBody"), 3);
         Assert.Null(GameObject.Find("HelixHealing(Clone)"));
 

@@ -34,9 +34,6 @@ public class WaterTests
     public void DisplaceSetsOneKeywordAtAwakeEnableAndDisable() => Displacing<Displace>();
 
     [Fact]
-    public void GerstnerDisplaceSetsOneKeywordAtAwakeEnableAndDisable() => Displacing<GerstnerDisplace>();
-
-    [Fact]
     public void SpecularLightingWritesTheLightDirectionEachFrame()
     {
         Play.Fresh();

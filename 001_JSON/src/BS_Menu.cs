@@ -1,8 +1,8 @@
 /*
- * The menu scene's controller: opens the page a finished race asked for, the level page (then lets
- * every level button check its lock) and the upgrade page for the chosen level.
+ * The menu scene's controller: runs the menu page's actions, opens the page a finished race asked
+ * for, the level page (then lets every level button check its lock) and the upgrade page for the
+ * chosen level.
  */
-using System.Collections;
 using UnityEngine;
 
 public class BS_Menu : MonoBehaviour
@@ -24,6 +24,10 @@ public class BS_Menu : MonoBehaviour
 
     void Start()
     {
+        if (gameConfigs.mee)
+        {
+            gameConfigs.mee.runActions(gameConfigs.MENU_page);
+        }
         if (AllMenuController_BikeMaster.startwithPage == 1)
         {
             ShowLevels();
@@ -35,16 +39,14 @@ public class BS_Menu : MonoBehaviour
         AllMenuController_BikeMaster.startwithPage = 0;
     }
 
+    // The level page raises lvlUnlockSetupEvent whenever it opens.
     public void ShowLevels()
     {
         levelPage.Open();
-        StartCoroutine(RaiseLevelUnlockSetup());
     }
 
-    // One frame later, so that each LoadLevel button's Start has read its level number from its name.
-    IEnumerator RaiseLevelUnlockSetup()
+    public static void RaiseLevelUnlockSetup()
     {
-        yield return null;
         if (lvlUnlockSetupEvent != null)
         {
             lvlUnlockSetupEvent();

@@ -169,7 +169,7 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 
 	public void backClose()
 	{
-		if(GameController.Instance.Gamestatus  == "Levelcomplete")
+		if(GameController.Instance && GameController.Instance.Gamestatus  == "Levelcomplete")
 		{
 			loading.LoadTheLevel("BELNORIX_Menu_Bike_master");
 		}
@@ -177,7 +177,10 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 		{
 			ExitPageImage.obj.ExitNo();
 		}
-		GameController.Instance.Gamestatus = "Levelcomplete";
+		if(GameController.Instance)
+		{
+			GameController.Instance.Gamestatus = "Levelcomplete";
+		}
 		BS_Menu.isNextLevelClicked = true;
 	}
 

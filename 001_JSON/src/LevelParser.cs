@@ -4,8 +4,8 @@
  */
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
-using System.Text.Json;
 using UnityEngine;
 
 public class LevelParser : MonoBehaviour
@@ -14,7 +14,6 @@ public class LevelParser : MonoBehaviour
 	public GameObject loadingscreen;
 	// The user-levels server's address.
 	public string serverUrl = "http://127.0.0.1:8917/levels";
-	public string lastCode;
 
 	void Awake()
 	{
@@ -23,24 +22,19 @@ public class LevelParser : MonoBehaviour
 
 	public void saveToServer(bool fromLevelComplete)
 	{
-		var parts = new List<object>();
+		List<string> parts = new List<string>();
 		foreach (LevelObject part in Object.FindObjectsOfType<LevelObject>())
 		{
 			Transform t = part.transform;
-			parts.Add(new
-			{
-				name = part.name,
-				position = Xyz(t.position),
-				rotation = Xyz(t.eulerAngles),
-				scale = Xyz(t.localScale)
-			});
+			parts.Add("{\"name\":\"" + part.name + "\",\"position\":" + Xyz(t.position)
+				+ ",\"rotation\":" + Xyz(t.eulerAngles) + ",\"scale\":" + Xyz(t.localScale) + "}");
 		}
-		StartCoroutine(Post(JsonSerializer.Serialize(parts), fromLevelComplete));
+		StartCoroutine(Post("[" + string.Join(",", parts.ToArray()) + "]", fromLevelComplete));
 	}
 
-	static float[] Xyz(Vector3 v)
+	static string Xyz(Vector3 v)
 	{
-		return new float[] { v.x, v.y, v.z };
+		return string.Format(CultureInfo.InvariantCulture, "[{0},{1},{2}]", v.x, v.y, v.z);
 	}
 
 	IEnumerator Post(string json, bool fromLevelComplete)
@@ -54,11 +48,10 @@ public class LevelParser : MonoBehaviour
 			Debug.Log("Level not saved: " + www.error);
 			yield break;
 		}
-		lastCode = www.text.Trim();
 		// Published by the player (not the save that every completed test ride makes).
 		if (!fromLevelComplete)
 		{
-			LevelEditorController.instance.ShowPublish(lastCode);
+			LevelEditorController.instance.ShowPublish(www.text.Trim());
 		}
 	}
 }

@@ -1,6 +1,8 @@
 /*
- * The level selection page; SelectedLevel is the level the player picked (1-based).
+ * The level selection page; SelectedLevel is the level the player picked (1-based). Whenever it
+ * opens, every level button checks its lock.
  */
+using System.Collections;
 using UnityEngine;
 
 public class LevelSelection_BikeMaster : MonoBehaviour
@@ -16,10 +18,18 @@ public class LevelSelection_BikeMaster : MonoBehaviour
     public void Open()
     {
         gameObject.SetActive(true);
+        StartCoroutine(CheckLocks());
     }
 
     public void Close()
     {
         gameObject.SetActive(false);
+    }
+
+    // One frame later, so that each LoadLevel button's Start has read its level number from its name.
+    IEnumerator CheckLocks()
+    {
+        yield return null;
+        BS_Menu.RaiseLevelUnlockSetup();
     }
 }

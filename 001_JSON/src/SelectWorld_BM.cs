@@ -22,4 +22,12 @@ public class SelectWorld_BM : MonoBehaviour
     {
         gameObject.SetActive(false);
     }
+
+    // A world button: the world's levels, with their locks checked.
+    public void SelectWorld(int world)
+    {
+        selectedWorld = world;
+        Close();
+        BS_Menu.Obj.ShowLevels();
+    }
 }

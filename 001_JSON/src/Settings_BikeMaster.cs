@@ -9,9 +9,4 @@ public class Settings_BikeMaster : MonoBehaviour
     {
         gameObject.SetActive(true);
     }
-
-    public void Close()
-    {
-        gameObject.SetActive(false);
-    }
 }

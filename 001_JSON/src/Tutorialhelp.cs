@@ -1,5 +1,6 @@
 /*
- * The level editor's tutorial: in help mode each finish shows the next help (helps[Helpcount]).
+ * The level editor's tutorial: its scene starts in help mode at the first help, and each finish
+ * shows the next help (helps[Helpcount]); once the last help shows, the next finish completes the level.
  */
 using UnityEngine;
 
@@ -13,17 +14,16 @@ public class Tutorialhelp : MonoBehaviour
 	void Awake()
 	{
 		Obj = this;
+		HelpMode = true;
+		Helpcount = 0;
 	}
 
 	public void Nexthelp()
 	{
-		if (Helpcount >= helps.Length)
-		{
-			return;
-		}
 		for (int i = 0; i < helps.Length; i++)
 		{
 			helps[i].SetActive(i == Helpcount);
 		}
+		HelpMode = Helpcount < helps.Length - 1;
 	}
 }

@@ -1,5 +1,6 @@
 /*
- * Steps the menu's bike forward or back (wrapping) and makes it the bike the race uses.
+ * Shows the bike the race uses on the menu, steps it forward or back (wrapping) and makes the
+ * new one the bike the race uses.
  */
 using UnityEngine;
 
@@ -11,6 +12,8 @@ public class UpgradeController_BM : MonoBehaviour
     void Awake()
     {
         obj = this;
+        bikeMenu.current_bikeMenu = BikeUpgrade.current_bike;
+        bikeMenu.UpdateBike();
     }
 
     public void NextItem()

@@ -1,12 +1,11 @@
 /*
- * The upgrade page shown before a race; GotoLevel loads the race scene.
+ * The upgrade page shown before a race; GotoLevel loads the race scene, from the level's beginning.
  */
 using UnityEngine;
 
 public class UpgradePage_BikeMaster : MonoBehaviour
 {
     public static UpgradePage_BikeMaster instance;
-    public string raceScene = "InGameNew";
 
     void Awake()
     {
@@ -18,13 +17,9 @@ public class UpgradePage_BikeMaster : MonoBehaviour
         gameObject.SetActive(true);
     }
 
-    public void Close()
-    {
-        gameObject.SetActive(false);
-    }
-
     public void GotoLevel()
     {
-        loading.LoadTheLevel(raceScene);
+        GameController.savepoint = Vector3.one;
+        loading.LoadTheLevel("InGameNew");
     }
 }

@@ -9,9 +9,4 @@ public class UserLevels_BM : MonoBehaviour
     {
         gameObject.SetActive(true);
     }
-
-    public void Close()
-    {
-        gameObject.SetActive(false);
-    }
 }

@@ -1,6 +1,6 @@
 /*
  * The loading screen, kept across scenes: LoadTheLevel shows it and loads the scene, and it hides
- * once the scene is loaded (a multiplayer race hides it itself when the opponent is there).
+ * once any scene but a multiplayer race is loaded (that race hides it itself when the opponent is there).
  */
 using UnityEngine;
 
@@ -32,7 +32,7 @@ public class loading : MonoBehaviour
 
 	void OnLevelWasLoaded(int level)
 	{
-		if (!Menu_BikeMaster.IsMultiPlayer)
+		if (!Menu_BikeMaster.IsMultiPlayer || Application.loadedLevelName != "InGameNew")
 		{
 			HandleActive(false);
 		}

@@ -13,11 +13,6 @@ public class publishPop_BM : MonoBehaviour
 		gameObject.SetActive(true);
 	}
 
-	public void Close()
-	{
-		gameObject.SetActive(false);
-	}
-
 	public void ShowPublishedCode(string code)
 	{
 		codeText.text = code;

@@ -235,6 +235,7 @@ public class ExitPageImage : MonoBehaviour
     {
         gameObject.SetActive(true);
         moregamesPop.SetActive(true);
+        gameConfigs.ismoreGamesShowing = true;
 
         MoreGames.text = languageSetup.langObj.getNsetText("more");
     }

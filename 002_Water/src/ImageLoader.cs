@@ -1,6 +1,6 @@
 /*
- * Kept across scenes: holds the menu scene's name and load settings, and downloads the menu ad's
- * image before loading the menu scene.
+ * Kept across scenes: holds the game's package name (gameConfigs.gamePackageID), the menu scene's
+ * name and load settings, and downloads the menu ad's image before loading the menu scene.
  */
 using System.Collections;
 using UnityEngine;
@@ -13,13 +13,12 @@ public class ImageLoader : MonoBehaviour
     public float menuLevelLoadTime = 2;
     public string gamePackageName;
     public AsyncOperation AsyncOperationObj;
-    // The menu ad's image, once downloaded.
-    public Texture2D menuAdImage;
 
     void Awake()
     {
         mee = this;
         DontDestroyOnLoad(gameObject);
+        gameConfigs.gamePackageID = gamePackageName;
     }
 
     public void loadImageForMenuAd(string show, string imagePath)
@@ -31,11 +30,7 @@ public class ImageLoader : MonoBehaviour
     {
         WWW www = new WWW(imagePath);
         yield return www;
-        if (www.error == null)
-        {
-            menuAdImage = www.texture;
-        }
-        else
+        if (www.error != null)
         {
             Debug.Log("Menu ad image not loaded: " + www.error);
         }

@@ -22,7 +22,6 @@ namespace Prime31
         public static string deviceAccount = "player";
         public static string signedInAccount; // null while signed out
         public static int achievementsShown, leaderboardsShown;
-        public static List<string> unlocked = new List<string>();
         public static Dictionary<string, long> bestScores = new Dictionary<string, long>();
 
         // The service answers in the next frame, as the plugin answers later.
@@ -42,11 +41,6 @@ namespace Prime31
         public static void showAchievements() { if (isSignedIn()) achievementsShown++; }
 
         public static void showLeaderboards() { if (isSignedIn()) leaderboardsShown++; }
-
-        public static void unlockAchievement(string id)
-        {
-            if (isSignedIn() && !unlocked.Contains(id)) unlocked.Add(id);
-        }
 
         public static void submitScore(string leaderboardId, long score)
         {

@@ -1,13 +1,11 @@
 /*
  * Achievements and leaderboards through the Play Games service: shows them when signed in
- * (else asks for sign-in, after which Menu_BikeMaster shows them) and reports the player's progress.
+ * (else asks for sign-in, after which Menu_BikeMaster shows them) and submits the player's total score.
  */
 using Prime31;
 
 public static class GSConfig
 {
-    static readonly int[] levelAchievements = { 5, 10 };
-
     public static void ShowAchievements()
     {
         if (PlayGameServices.isSignedIn())
@@ -32,7 +30,7 @@ public static class GSConfig
         }
     }
 
-    // Submits the total score and unlocks "levels_5" and "levels_10" once that many levels are unlocked.
+    // Submits the total score to the leaderboard when signed in.
     public static void CheckAchievments()
     {
         if (!PlayGameServices.isSignedIn())
@@ -40,13 +38,5 @@ public static class GSConfig
             return;
         }
         PlayGameServices.submitScore("leaderboard_total_score", PlayerPrefManager.getIntVal(PlayerPrefManager.totalScore, 0));
-        int levelsReached = PlayerPrefManager.getIntVal(PlayerPrefManager.levelsUnlocked, 1);
-        foreach (int n in levelAchievements)
-        {
-            if (levelsReached >= n)
-            {
-                PlayGameServices.unlockAchievement("levels_" + n);
-            }
-        }
     }
 }

@@ -52,7 +52,7 @@ namespace UnityEngine
             Prime31.GPGManager.Reset(); RealtimeMultiplayer.Reset();
             Prime31.PlayGameServices.deviceAccount = "player"; Prime31.PlayGameServices.signedInAccount = null;
             Prime31.PlayGameServices.achievementsShown = Prime31.PlayGameServices.leaderboardsShown = 0;
-            Prime31.PlayGameServices.unlocked.Clear(); Prime31.PlayGameServices.bestScores.Clear();
+            Prime31.PlayGameServices.bestScores.Clear();
             FB.IsLoggedIn = false; GoogleIAB.requested.Clear(); Analytics.hits.Clear();
             UnityEngine.Advertisements.Advertisement.isInitialized = false; UnityEngine.Advertisements.Advertisement.shown.Clear();
         }

@@ -1,5 +1,5 @@
 // Stand-in for the user-levels server: a small real HTTP server on this machine (System.Net.HttpListener).
-// POST <prefix>levels stores the body and answers its new code; GET <prefix>levels/<code> answers the level or 404.
+// POST <prefix>levels stores the body and answers its new code; anything else answers 404.
 using System;
 using System.Collections.Concurrent;
 using System.IO;
@@ -11,13 +11,13 @@ public class UserLevelsServer : IDisposable
 {
     public readonly ConcurrentDictionary<string, string> Levels = new ConcurrentDictionary<string, string>();
     readonly HttpListener listener = new HttpListener();
-    readonly string basePath;
+    readonly string levelsPath;
     int lastCode = 1000;
     bool disposed;
 
     public UserLevelsServer(string prefix)
     {
-        basePath = new Uri(prefix.Replace("://+", "://localhost").Replace("://*", "://localhost")).AbsolutePath;
+        levelsPath = new Uri(prefix).AbsolutePath + "levels";
         listener.Prefixes.Add(prefix);
         listener.Start();
         new Thread(Loop) { IsBackground = true }.Start();
@@ -37,22 +37,13 @@ public class UserLevelsServer : IDisposable
 
     void Answer(HttpListenerRequest req, HttpListenerResponse res)
     {
-        string path = req.Url.AbsolutePath;
-        string rest = path.StartsWith(basePath) ? path.Substring(basePath.Length) : "";
-        if (req.HttpMethod == "POST" && rest == "levels")
+        if (req.HttpMethod == "POST" && req.Url.AbsolutePath == levelsPath)
         {
             string body;
             using (var reader = new StreamReader(req.InputStream, req.ContentEncoding ?? Encoding.UTF8)) body = reader.ReadToEnd();
             string code = "UL" + Interlocked.Increment(ref lastCode);
             Levels[code] = body;
             Send(res, 200, code);
-            return;
-        }
-        string level;
-        if (req.HttpMethod == "GET" && rest.StartsWith("levels/")
-            && Levels.TryGetValue(Uri.UnescapeDataString(rest.Substring("levels/".Length)), out level))
-        {
-            Send(res, 200, level);
             return;
         }
         Send(res, 404, "not found");

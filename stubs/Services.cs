@@ -1,6 +1,5 @@
 // Stand-ins for outside services the game calls: FB (sign-in), GoogleIAB (billing, always unpaid),
 // Analytics (event hits kept in a list) and PlusButtonsAPIExample (a social plugin's buttons).
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,13 +11,11 @@ public static class FB
 public static class GoogleIAB
 {
     public static List<string> requested = new List<string>();
-    public static event Action<string> purchaseFailedEvent;
 
-    // Nothing is ever paid: the request is recorded and answered as failed.
+    // Nothing is ever paid: the request is only recorded.
     public static void purchaseProduct(string sku)
     {
         requested.Add(sku);
-        if (purchaseFailedEvent != null) purchaseFailedEvent(sku);
     }
 }
 

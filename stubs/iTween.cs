@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInExpo, easeOutExpo, easeInOutBack, easeOutElastic }
+    public enum EaseType { easeInExpo, easeOutExpo, easeInOutBack, easeOutElastic }
     enum Kind { Move, Scale, Rotate, Fade }
 
     static readonly List<iTween> live = new List<iTween>();
@@ -168,7 +168,6 @@ public class iTween : MonoBehaviour
     {
         switch (e)
         {
-            case EaseType.linear: return t;
             case EaseType.easeInExpo: return t <= 0f ? 0f : (float)Math.Pow(2, 10 * (t - 1));
             case EaseType.easeInOutBack:
                 {

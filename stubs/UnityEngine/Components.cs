@@ -29,8 +29,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Transform transform => gameObject.transform;
-        public Collider collider => gameObject.GetComponent<Collider>();
     }
 
     public struct Ray
@@ -42,8 +40,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
         public Transform transform => collider?.transform;
     }
 
@@ -61,7 +57,7 @@ namespace UnityEngine
                 if (Math.Abs(ray.origin.x - mid.x) <= Math.Abs(half.x) && Math.Abs(ray.origin.y - mid.y) <= Math.Abs(half.y) && d >= 0 && d < best)
                 {
                     best = d;
-                    hit = new RaycastHit { collider = c, distance = d, point = new Vector3(ray.origin.x, ray.origin.y, mid.z) };
+                    hit = new RaycastHit { collider = c };
                 }
             }
             return hit.collider != null;
@@ -89,7 +85,6 @@ namespace UnityEngine
         public readonly List<AudioClip> played = new List<AudioClip>();
         public AudioClip clip;
         public bool loop;
-        public float volume = 1;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; played.Add(clip); }
         public void PlayDelayed(float delay) => Play();
@@ -110,9 +105,6 @@ namespace UnityEngine
         readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
         public Color color = Color.white;
         public Texture mainTexture;
-        public Shader shader;
-        public Material() { }
-        public Material(Shader shader) { this.shader = shader; }
         public void SetVector(string property, Vector4 v) => vectors[property] = v;
         public Vector4 GetVector(string property) => vectors.TryGetValue(property, out var v) ? v : default;
     }
@@ -120,9 +112,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         Material mat;
-        public bool enabled = true;
         public Material material { get => mat ??= new Material(); set => mat = value; }
-        public Material sharedMaterial { get => material; set => mat = value; }
     }
     public class MeshRenderer : Renderer { }
 
@@ -187,8 +177,7 @@ namespace UnityEngine
     public class Sprite : Object
     {
         public Texture2D texture { get; private set; }
-        public Rect rect { get; private set; }
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture, rect = rect };
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) => new Sprite { texture = texture };
     }
 
     public class Font : Object { }
@@ -234,13 +223,11 @@ namespace UnityEngine
         /// <summary>True when this frame's click lies in the rectangle (GUI rectangles count from the top left).</summary>
         public static bool Button(Rect r, Texture image, GUIStyle style) =>
             Input.GetMouseButtonDown(0) && r.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y));
-        public static bool Button(Rect r, string text) => Button(r, null, null);
         public static void Label(Rect r, string text, GUIStyle style)
         {
             if (frame != Time.frameCount) { labels.Clear(); frame = Time.frameCount; }
             labels.Add(text);
         }
-        public static void Label(Rect r, string text) => Label(r, text, null);
     }
 }
 
@@ -251,8 +238,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public TextAnchor alignment;
-        public Font font;
-        public int fontSize = 14;
     }
     public class Image : Graphic { public Sprite overrideSprite; }
     public class Button : MonoBehaviour { public Image image => GetComponent<Image>(); }

@@ -32,9 +32,6 @@ namespace UnityEngine
         public static readonly List<string> Log = new List<string>();
         /// <summary>Addresses given to Application.OpenURL.</summary>
         public static readonly List<string> OpenedUrls = new List<string>();
-        /// <summary>Print each Debug line to the console.</summary>
-        public static bool Echo;
-        public static bool QuitRequested;
 
         /// <summary>A new empty world: no objects, scenes, saved prefs, time, input or logs.</summary>
         public static void Reset()
@@ -43,7 +40,7 @@ namespace UnityEngine
                 try { DestroyNow(g); } catch (Exception) { }
             objects.Clear(); invokes.Clear(); coroutines.Clear(); doomed.Clear();
             scenes.Clear(); sceneOrder.Clear(); Log.Clear(); OpenedUrls.Clear();
-            building = 0; pendingScene = null; later.Clear(); pendingClick = null; pendingKeys.Clear(); QuitRequested = false;
+            building = 0; pendingScene = null; later.Clear(); pendingClick = null; pendingKeys.Clear();
             PlayerPrefs.DeleteAll(); Time.Reset(); Input.Reset(); Shader.keywords.Clear();
             RenderSettings.skybox = null; RenderSettings.fog = false; RenderSettings.ambientSkyColor = Color.black;
             AudioListener.volume = 1; Application.loadedLevelName = ""; Application.loadedLevel = 0;

@@ -50,7 +50,6 @@ namespace UnityEngine
         public Transform transform { get; }
         public GameObject gameObject => this;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name, params Type[] types)
         {
             this.name = name;
@@ -124,11 +123,7 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            gameObject.SendMessage(method, value, options);
     }
 
     public class Behaviour : Component
@@ -163,7 +158,6 @@ namespace UnityEngine
     {
         public void Invoke(string method, float time) => Host.AddInvoke(this, method, time, -1);
         public void InvokeRepeating(string method, float time, float rate) => Host.AddInvoke(this, method, time, rate);
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.target == this);
         public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.target == this && i.method == method);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public static void print(object message) => Debug.Log(message);

@@ -12,12 +12,11 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
         public static float timeScale = 1;
-        internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; unscaledTime += dt; frameCount++; }
-        internal static void Reset() { time = unscaledTime = deltaTime = 0; frameCount = 0; timeScale = 1; }
+        internal static void Advance(float dt) { deltaTime = dt * timeScale; time += deltaTime; frameCount++; }
+        internal static void Reset() { time = deltaTime = 0; frameCount = 0; timeScale = 1; }
     }
 
     public static class Input
@@ -49,9 +48,7 @@ namespace UnityEngine
     {
         static void Write(string kind, object message)
         {
-            string line = kind + ": " + message;
-            Host.Log.Add(line);
-            if (Host.Echo) Console.WriteLine(line);
+            Host.Log.Add(kind + ": " + message);
         }
         public static void Log(object message) => Write("Log", message);
         public static void LogWarning(object message) => Write("Warning", message);
@@ -78,7 +75,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object => Load(path) as T;
-        public static Object Load(string path, Type type) => Load(path);
         public static Object Load(string path)
         {
             string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -115,7 +111,7 @@ namespace UnityEngine
         public static void LoadLevel(int index) => Host.RequestLoad(Host.SceneName(index));
         public static AsyncOperation LoadLevelAsync(string name) { Host.RequestLoad(name); return new AsyncOperation(name); }
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        public static void Quit() => Host.QuitRequested = true;
+        public static void Quit() { }
     }
 
     public class YieldInstruction { }
@@ -134,11 +130,10 @@ namespace UnityEngine
 
     /// <summary>Downloads http(s) and file addresses for real, before the constructor returns, so
     /// `yield return www` resumes in the next frame; any other address ends with an error.</summary>
-    public class WWW : IDisposable
+    public class WWW
     {
         static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         Texture2D tex;
-        public string url { get; }
         public byte[] bytes { get; private set; } = Array.Empty<byte>();
         public string error { get; private set; }
         public string text => Encoding.UTF8.GetString(bytes);
@@ -146,7 +141,6 @@ namespace UnityEngine
         public WWW(string url) : this(url, null) { }
         public WWW(string url, byte[] postData)
         {
-            this.url = url;
             try
             {
                 if (url.StartsWith("file://")) bytes = File.ReadAllBytes(new Uri(url).LocalPath);
@@ -169,15 +163,14 @@ namespace UnityEngine
                 return tex;
             }
         }
-        public void Dispose() { }
     }
 
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum KeyCode { None, Escape, Space, Return, LeftControl, RightControl, LeftArrow, RightArrow, UpArrow, DownArrow }
-    public enum RuntimePlatform { Android, IPhonePlayer, WindowsEditor, OSXEditor, LinuxPlayer }
-    public enum SystemLanguage { English, French, German, Spanish, Unknown }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum TextureFormat { RGB24, ARGB32, RGBA32 }
+    public enum KeyCode { Escape, RightControl }
+    public enum RuntimePlatform { Android }
+    public enum SystemLanguage { English }
+    public enum TextAnchor { MiddleLeft, MiddleCenter }
+    public enum TextureFormat { RGB24 }
 
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }

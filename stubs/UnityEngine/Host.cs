@@ -126,9 +126,10 @@ namespace UnityEngine
 
         /// <summary>The player presses mouse button 0 at a screen point (pixels, origin bottom left) in the next frame.</summary>
         public static void Click(Vector2 screenPoint) => pendingClick = screenPoint;
-        /// <summary>The player clicks the object's collider: OnMouseDown, then OnMouseUp.</summary>
+        /// <summary>The player clicks the object's collider: OnMouseDown, then OnMouseUp; an inactive one gets neither, as in Unity.</summary>
         public static void Click(GameObject target)
         {
+            if (!target.activeInHierarchy) return;
             foreach (var b in target.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnMouseDown");
             foreach (var b in target.components.OfType<MonoBehaviour>().ToArray()) Call(b, "OnMouseUp");
         }

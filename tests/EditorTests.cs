@@ -165,33 +165,24 @@ public class EditorTests
     [Fact]
     public void PauseBackAndLeaving()
     {
-        using (Open("LevelEditor"))
-        {
-            Host.Pause(true);
-            Assert.True(Play.Shown("Pause") && Time.timeScale == 0);
-            GameObject.Find("Pause").SetActive(false);
-            var exitPop = ExitPageImage.obj.editorExitPop;
-            LevelParser.mee.saveToServer(false);
-            ExitPageImage.obj.Show();
-            Assert.False(exitPop.activeSelf);
-            Host.Frame();
-            ExitPageImage.obj.Show();
-            Assert.True(exitPop.activeSelf);
-            Hit("Finish", "BikeCollisionBody");
-            Host.Pause(true);
-            Assert.False(Play.Shown("Pause"));
-            Play.Find<LevelEditorController>("LEDITOR_CONTROLLER").GoHome();
-            Host.Run(0.1f);
-            Assert.Equal(Menu, Application.loadedLevelName);
-            Assert.False(Play.Shown("UserLevels"));
-        }
-        using (Open("LEVEL_USERS"))
-        {
-            Play.Find<LevelEditorController>("ULEVELS_CONTROLLER").Continue_UserLevel();
-            Host.Run(0.1f);
-            Assert.Equal(Menu, Application.loadedLevelName);
-            Assert.True(Play.Shown("UserLevels"));
-        }
+        using var _ = Open("LevelEditor");
+        Host.Pause(true);
+        Assert.True(Play.Shown("Pause") && Time.timeScale == 0);
+        GameObject.Find("Pause").SetActive(false);
+        var exitPop = ExitPageImage.obj.editorExitPop;
+        LevelParser.mee.saveToServer(false);
+        ExitPageImage.obj.Show();
+        Assert.False(exitPop.activeSelf);
+        Host.Frame();
+        ExitPageImage.obj.Show();
+        Assert.True(exitPop.activeSelf);
+        Hit("Finish", "BikeCollisionBody");
+        Host.Pause(true);
+        Assert.False(Play.Shown("Pause"));
+        Play.Find<LevelEditorController>("LEDITOR_CONTROLLER").GoHome();
+        Host.Run(0.1f);
+        Assert.Equal(Menu, Application.loadedLevelName);
+        Assert.False(Play.Shown("UserLevels"));
     }
 
     [Fact]

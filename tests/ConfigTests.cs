@@ -12,23 +12,24 @@ using UnityEngine.Advertisements;
 public class ConfigTests
 {
     static HttpListener server;
+    static readonly List<string> Asked = new List<string>();
     static List<string> Hits => Analytics.hits;
     static string Scene => Application.loadedLevelName;
 
-    // A server here: "c.xml" is the shipped config, swapped, images pointed here; the rest a 3x5 PNG.
+    // A server here, noting the paths asked (Asked): "c.xml" is the shipped config, swapped, images pointed here; the rest a 3x5 PNG.
     static string Serve(params string[] swaps)
     {
         var t = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0); t.Start();
         string url = "http://127.0.0.1:" + ((IPEndPoint)t.LocalEndpoint).Port + "/"; t.Stop();
         string xml = Resources.Load<TextAsset>("allcommon").text.Replace("http://moregames.example/", url);
         for (int i = 0; i < swaps.Length; i += 2) xml = xml.Replace(swaps[i], swaps[i + 1]);
-        server?.Close();
+        server?.Close(); Asked.Clear();
         var s = server = new HttpListener(); s.Prefixes.Add(url); s.Start();
         System.Threading.Tasks.Task.Run(() =>
         {
             for (;;)
             {
-                var c = s.GetContext();
+                var c = s.GetContext(); Asked.Add(c.Request.Url.AbsolutePath);
                 c.Response.OutputStream.Write(c.Request.Url.AbsolutePath == "/c.xml" ? Encoding.UTF8.GetBytes(xml) : new Texture2D(3, 5).EncodeToPNG());
                 c.Response.Close();
             }
@@ -76,6 +77,7 @@ public class ConfigTests
         string url = Serve("need=\"false", "need=\"true");
         Launch(g => g.backupLink = url + "c.xml", 0.5f);
         Assert.Equal(("gamexml/s3error", url + "menuad", Scenes.Menu), (Hits[0], gameConfigs.menuAdClickLink, Scene));
+        Assert.Equal(new[] { "/c.xml", "/menuad/landscape.jpg" }, Asked.Take(2));
         Launch(); Assert.Equal(("gamexml/backupsiteerror", "http://moregames.example/exit"), (Hits[1], ExitPageImage.linkToTryMe));
         gameConfigs.moreGames(); Assert.False(ExitPageImage.obj.moregamesPop.activeSelf);
     }
@@ -175,7 +177,7 @@ public class ConfigTests
     }
 
     [Fact]
-    public void ExitPageTogglesPerSceneOpensLinkMailsFeedback()
+    public void ExitPageTogglesPerSceneOpensLinkMailsFeedbackQuits()
     {
         string url = Serve();
         Launch(g => g.xmlPaths3 = url + "c.xml"); var e = ExitPageImage.obj;
@@ -194,6 +196,7 @@ public class ConfigTests
         e.Hide(); Assert.True(!e.gameObject.activeSelf && Time.timeScale == 1);
         PlayerPrefs.SetInt("levelsUnlocked_WA", 4); e.FeedBack();
         Assert.True(Called("sendGmail", "Bike Racing FeedbackStandard UID=", "\n\n\nLevels Unlocked=4_0 UID=,\n."));
+        e.ExitYes(); Assert.Equal("Log: Quit", Host.Log.Last());
     }
 
     [Fact]

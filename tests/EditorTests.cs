@@ -168,7 +168,11 @@ public class EditorTests
         using var _ = Open("LevelEditor");
         Host.Pause(true);
         Assert.True(Play.Shown("Pause") && Time.timeScale == 0);
-        GameObject.Find("Pause").SetActive(false);
+        Play.Find<Pause_BikeMaster>("Pause").Close();
+        var resumedAt = Time.time;
+        Host.Run(0.5f);
+        Assert.False(Play.Shown("Pause"));
+        Assert.True(Time.time > resumedAt);
         var exitPop = ExitPageImage.obj.editorExitPop;
         LevelParser.mee.saveToServer(false);
         ExitPageImage.obj.Show();

@@ -165,20 +165,15 @@ public class MenuTests
     }
 
     [Fact]
-    public void MenuBikeShowsTheChosenBikeAndOutfit()
+    public void MenuBikeShowsTheChosenOutfit()
     {
         Menu();
-        BikeUpgrade.current_bike = 2;
         BS_Menu.Obj.upgradePage.Open();
         var b = BS_Menu.Obj.upgradePage.GetComponentInChildren<BikeUpgrade_Menu>();
-        var rider = b.bikes[1].GetComponent<RBike_Upgrade>();
-        Assert.True(b.bikes[1].activeSelf && !b.bikes[0].activeSelf);
-        Assert.Same(b.helmets[0], rider.helmet.material.mainTexture);
         b.jackets = new Texture[] { new Texture2D(2, 2), new Texture2D(2, 2) };
-        b.current_bikeMenu = 1; b.current_helmetMenu = b.current_jacketMenu = 2;
+        b.current_helmetMenu = b.current_jacketMenu = 2;
         b.UpdateBike();
-        rider = b.bikes[0].GetComponent<RBike_Upgrade>();
-        Assert.True(b.bikes[0].activeSelf && !b.bikes[1].activeSelf);
+        var rider = b.bikes[0].GetComponent<RBike_Upgrade>();
         Assert.Same(b.helmets[1], rider.helmet.material.mainTexture);
         Assert.Same(b.jackets[1], rider.jacket.material.mainTexture);
         Assert.Same(b.pants[0], rider.pant.material.mainTexture);

@@ -8,7 +8,8 @@ using UnityEngine;
 
 static class Play
 {
-    /// <summary>A new start: an empty world, the example's three scenes, and the game's statics as on a first run.</summary>
+    /// <summary>A new start: an empty world, the example's three scenes, and the game's statics as on a first run,
+    /// but with level 1 picked (levelToLoad 0, not a first run's 9, which is past the example's one level).</summary>
     public static void Fresh()
     {
         Host.Reset();

@@ -10,4 +10,10 @@ public class Pause_BikeMaster : MonoBehaviour
 		gameObject.SetActive(true);
 		Time.timeScale = 0;
 	}
+
+	public void Close()
+	{
+		gameObject.SetActive(false);
+		Time.timeScale = 1;
+	}
 }

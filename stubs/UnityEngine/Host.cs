@@ -178,8 +178,7 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            var c = new Coroutine { owner = owner };
-            c.stack.Push(routine);
+            var c = new Coroutine { owner = owner, routine = routine };
             coroutines.Add(c);
             Step(c);
             return c;
@@ -190,30 +189,18 @@ namespace UnityEngine
         {
             if (c.done) return false;
             if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }
-            switch (c.waitFor)
-            {
-                case WaitForSeconds _: return Time.time >= c.resumeAt;
-                case AsyncOperation a: return a.isDone;
-                case Coroutine inner: return inner.done;
-                default: return true;
-            }
+            return !(c.waitFor is WaitForSeconds) || Time.time >= c.resumeAt;
         }
 
         static void Step(Coroutine c)
         {
-            while (c.stack.Count > 0)
-            {
-                IEnumerator e = c.stack.Peek();
-                bool more;
-                try { more = e.MoveNext(); }
-                catch (Exception ex) { c.done = true; Fail(ex); return; }
-                if (!more) { c.stack.Pop(); continue; }
-                c.waitFor = e.Current;
-                if (e.Current is IEnumerator nested) { c.stack.Push(nested); continue; }
-                if (e.Current is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-                return;
-            }
-            c.done = true;
+            IEnumerator e = c.routine;
+            bool more;
+            try { more = e.MoveNext(); }
+            catch (Exception ex) { c.done = true; Fail(ex); return; }
+            if (!more) { c.done = true; return; }
+            c.waitFor = e.Current;
+            if (e.Current is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
         }
 
         internal static Object Clone(Object original)

@@ -147,7 +147,7 @@ namespace UnityEngine
 
     public class Coroutine : YieldInstruction
     {
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal IEnumerator routine;
         internal MonoBehaviour owner;
         internal object waitFor;
         internal float resumeAt;

@@ -109,9 +109,9 @@ namespace UnityEngine
         public static SystemLanguage systemLanguage => SystemLanguage.English;
         public static void LoadLevel(string name) => Host.RequestLoad(name);
         public static void LoadLevel(int index) => Host.RequestLoad(Host.SceneName(index));
-        public static AsyncOperation LoadLevelAsync(string name) { Host.RequestLoad(name); return new AsyncOperation(name); }
+        public static AsyncOperation LoadLevelAsync(string name) { Host.RequestLoad(name); return new AsyncOperation(); }
         public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
-        public static void Quit() { }
+        public static void Quit() => Debug.Log("Quit");
     }
 
     public class YieldInstruction { }
@@ -121,12 +121,7 @@ namespace UnityEngine
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
-    public class AsyncOperation : YieldInstruction
-    {
-        readonly string scene;
-        internal AsyncOperation(string scene) { this.scene = scene; }
-        public bool isDone => Application.loadedLevelName == scene;
-    }
+    public class AsyncOperation : YieldInstruction { }
 
     /// <summary>Downloads http(s) and file addresses for real, before the constructor returns, so
     /// `yield return www` resumes in the next frame; any other address ends with an error.</summary>

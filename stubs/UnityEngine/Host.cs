@@ -189,7 +189,7 @@ namespace UnityEngine
         {
             if (c.done) return false;
             if (!c.owner || !c.owner.gameObject.activeInHierarchy) { c.done = true; return false; }
-            return !(c.waitFor is WaitForSeconds) || Time.time >= c.resumeAt;
+            return Time.time >= c.resumeAt;
         }
 
         static void Step(Coroutine c)
@@ -199,8 +199,7 @@ namespace UnityEngine
             try { more = e.MoveNext(); }
             catch (Exception ex) { c.done = true; Fail(ex); return; }
             if (!more) { c.done = true; return; }
-            c.waitFor = e.Current;
-            if (e.Current is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
+            c.resumeAt = e.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
         }
 
         internal static Object Clone(Object original)

@@ -149,7 +149,6 @@ namespace UnityEngine
     {
         internal IEnumerator routine;
         internal MonoBehaviour owner;
-        internal object waitFor;
         internal float resumeAt;
         internal bool done;
     }

@@ -97,7 +97,7 @@ public class ConfigTests
     [Fact]
     public void RunActionsPlaysEachPagesAdsHitsAndEvents()
     {
-        var c = Launch(g => g.xmlPaths3 = Serve("eversion=\"1.0", "eversion=\"2.0", "34\"", "34a\"") + "c.xml");
+        var c = Launch(g => g.xmlPaths3 = Serve("eversion=\"1.0", "eversion=\"2.0.1", "34\"", "34a\"") + "c.xml");
         Hits.Clear(); Host.Run(2.1f); // the menu's start runs its page
         Assert.Equal(Scenes.Menu, Scene);
         Assert.True(Count("SHOWPOPUP") == 1 && GameConfigs2015.mee.PopupFor == PopupShownEvent.updategamenow
@@ -207,11 +207,12 @@ public class ConfigTests
             (l.languagesList.Single(), PlayerPrefs.GetString("selectedLanguage"), l.getNsetText("more"), l.getNsetText("missing")));
         int raised = 0; languageSetup.langSetup count = () => raised++;
         languageSetup.languageSetupEvent += count;
-        PlayerPrefs.SetString("selectedLanguage", "french"); l.ExecuteText("key\tEnglish\tFrench\nyes\tYes\tOui");
+        PlayerPrefs.SetString("selectedLanguage", "french"); l.ExecuteText("key\tEnglish\tFrench\r\nyes\tYes\tOui\r\n");
         Assert.Equal("Oui", l.getNsetText("yes"));
         l.setLanguage("English"); l.setLanguage("german");
         languageSetup.languageSetupEvent -= count;
         Assert.Equal((2, "Yes", true), (raised, l.getNsetText("yes"), Host.Log.Contains("Error: Language not found")));
+        languageSetup.AllAttributes = null; l.setLanguage("german"); Assert.Equal("", l.getNsetText("yes"));
     }
 
     [Fact]
@@ -224,7 +225,7 @@ public class ConfigTests
         c.usePromoCode("p", "c");
         var tex = new Texture2D(2, 3); gameConfigs.StartShareIntent("c", "m", tex);
         Assert.Equal("nativeshare:l,G\nD shareWhatsapp:w shareTwitter:t shareFBMessenger:f SHOWPOPUP:m,y,n SHOWPOPUP:m,y,n,T showPromoCode:p,c "
-            + "StartShareIntentMedia:c,m,," + Convert.ToBase64String(tex.EncodeToPNG()) + ",,False,0",
+            + "StartShareIntentMedia:c,m,," + Convert.ToBase64String(tex.EncodeToPNG()) + ",,False,1",
             string.Join(" ", AndroidJavaClass.Calls.Select(x => x.method + ":" + string.Join(",", x.args))));
         gameConfigs.moreGames(); var e = ExitPageImage.obj;
         Assert.True(e.moregamesPop.activeSelf && e.MoreGames.text == "More\nGames" && e.mgImg1.overrideSprite.texture.width == 3);

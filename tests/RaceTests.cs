@@ -175,6 +175,7 @@ public class RaceTests
         Host.Run(2.5f);
         Assert.InRange(bike.velocity.y / pushed, 1.97f, 2.03f); // pushed for three seconds in all
         Assert.Equal(0, pad.velocity.y);
+        Host.Collide(pad.gameObject, Make("Ground")); Host.Run(1);
         Host.Press(KeyCode.RightControl); Host.Frame();
         Assert.True(pad.velocity.y > 0);
     }
@@ -230,7 +231,7 @@ public class RaceTests
     static void Hud()
     {
         var ps = Make("Pausesetup");
-        Add<Leveltarget>(Add<AudioSource>(Make("HUD")).gameObject, l => l.Pausesetup = ps.transform);
+        Add<Leveltarget>(Add<AudioSource>(Make("HUD")).gameObject, l => { l.Pausesetup = ps.transform; l.Targettime = 60; });
         Add<Levelfail>(Make("Levelfail"));
         float y = 0.1f;
         foreach (var n in "Pausebg Pausebox Pausehome Pausemoregames Pausereplay Pausesound Pausecontinue".Split()) Tex(n, ps, 1.5f, y += 0.1f);
@@ -257,7 +258,7 @@ public class RaceTests
         foreach (var n in new[] { "Pausehome", "Throttle", "Accelhelp" })
             Assert.Equal(new Rect(0, 0, 64, 36), Play.Find<GUITexture>(n).pixelInset);
         Host.Run(3);
-        Assert.Contains("00:03", GUI.labels);
+        Assert.Contains("00:57", GUI.labels);
         Assert.True(Play.Y("Accelhelp") > 0.2f);
         Leveltarget.count = 1; Host.Run(3);
         Assert.True(Play.Y("Accelhelp") < -1.4f && Play.Y("Brakehelp") > 0);
@@ -269,12 +270,14 @@ public class RaceTests
         Assert.Equal(0.3f, GameObject.Find("Pausehome").transform.position.x, 3);
         Click(200, 300);
         Assert.Equal((false, 2f, Vector3.zero), (Leveltarget.ispaused, Time.timeScale + AudioListener.volume, GameObject.Find("Controls").transform.position));
+        Click(615, 340); Host.Run(0.8f); Click(200, 300); Host.Run(0.5f); // continue before the pause sets in
+        Assert.Equal(2f, Time.timeScale + AudioListener.volume);
         Finishblast.isfinished = false;
         Pause();
         Click(280, 230);
         Assert.Equal(new Vector3(7, 1, 0), triggercheck.savepos);
         Host.Run(1.5f);
-        Assert.Contains("00:01", GUI.labels);
+        Assert.Contains("00:59", GUI.labels);
         var hud = GameObject.Find("HUD");
         Click(80, 340);
         Assert.True(Leveltarget.skipIt && !hud);

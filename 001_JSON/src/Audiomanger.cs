@@ -1,5 +1,5 @@
 /*
- * Plays the level's end sound on this object's AudioSource.
+ * Plays the level's fail or complete sound on this object's AudioSource.
  */
 using UnityEngine;
 
@@ -7,6 +7,7 @@ public class Audiomanger : MonoBehaviour
 {
 	public static Audiomanger Obj;
 	public AudioClip failSound;
+	public AudioClip completeSound;
 
 	void Awake()
 	{
@@ -16,5 +17,10 @@ public class Audiomanger : MonoBehaviour
 	public void Levelfailsound()
 	{
 		GetComponent<AudioSource>().PlayOneShot(failSound);
+	}
+
+	public void Levelcompletesound()
+	{
+		GetComponent<AudioSource>().PlayOneShot(completeSound);
 	}
 }

@@ -52,9 +52,9 @@ public class BikeTrigger : MonoBehaviour
                 GameController.savepoint = transform.position;
                 if (savePointLight)
                 {
-                    // The material turns white only while the light is not yet green, which means
-                    // on the first pass through this save point.
-                    if (savePointLight2.color != Color.green)
+                    // The material turns white only while there is no light or it is not yet green,
+                    // which means on the first pass through this save point.
+                    if (!savePointLight2 || savePointLight2.color != Color.green)
                     {
                         savePointLight.material.color = Color.white;
                     }

@@ -1,6 +1,6 @@
 /*
- * Makes objects jump. Anything that collides with this body is pushed up every frame for three
- * seconds afterwards, and the Right Control key kicks this body upward.
+ * Makes objects jump. A body with a Rigidbody that collides with this one is pushed up every frame
+ * for three seconds after its latest collision, and the Right Control key kicks this body upward.
  */
 using UnityEngine;
 using System.Collections;
@@ -26,7 +26,7 @@ public class Bikejump : MonoBehaviour {
 	void Update () 
     {
         // The 2000 force is applied once per frame while the flag is set, always to the object
-        // from the most recent collision.
+        // from the most recent collision with a Rigidbody.
         if (isjump)
         {
             obj.GetComponent<Rigidbody>().AddForce(Vector3.up * 2000);
@@ -44,7 +44,10 @@ public class Bikejump : MonoBehaviour {
     void OnCollisionEnter(Collision col)
     {
         print("force");
+        if (!col.gameObject.GetComponent<Rigidbody>())
+            return;
         obj = col.gameObject;
+        StopAllCoroutines();
         StartCoroutine(waitforforce());
     }
 

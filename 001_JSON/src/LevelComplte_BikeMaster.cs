@@ -73,7 +73,7 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 
 		if(Audiomanger.Obj)
 		{
-			Audiomanger.Obj.Levelfailsound();
+			Audiomanger.Obj.Levelcompletesound();
 		}
 	}
 

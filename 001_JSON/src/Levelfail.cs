@@ -28,7 +28,8 @@ public class Levelfail:MonoBehaviour
 		
 		Invoke("Enablebg",.5f);
 		
-		gameObject.AddComponent<AudioSource>();
+		if (!GetComponent<AudioSource>())
+			gameObject.AddComponent<AudioSource>();
 		
 		GetComponent<AudioSource>().Play();
 

@@ -39,6 +39,7 @@ public class Leveltarget:MonoBehaviour
 		GetComponent<AudioSource>().Play();
 
 		Timetoassign = Targettime;
+		countDownSeconds = Targettime;
 		Scoretoassign = Score;
 		ispaused = false;
 
@@ -165,6 +166,7 @@ public class Leveltarget:MonoBehaviour
 			}
 		}
 		if(GameObject.Find("Pausecontinue").GetComponent<GUITexture>().GetScreenRect().Contains(pos)){
+			CancelInvoke("Pause");
 			Time.timeScale = 1; 
 			ispaused = false;
 			GameObject.Find("Pausebg").GetComponent<GUITexture>().pixelInset = new Rect( 0 , 0, Screen.width, Screen.height );

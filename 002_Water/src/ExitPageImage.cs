@@ -159,12 +159,10 @@ public class ExitPageImage : MonoBehaviour
                 if (Application.loadedLevelName == "LevelEditor")
                 {
                     GameObject.Find("LEDITOR_CONTROLLER").SendMessage("CheckBack");
-                    gameConfigs.ismoreGamesShowing = !gameConfigs.ismoreGamesShowing;
                 }
                 if (Application.loadedLevelName == "LEVEL_USERS")
                 {
                     GameObject.Find("ULEVELS_CONTROLLER").SendMessage("CheckBack");
-                    gameConfigs.ismoreGamesShowing = !gameConfigs.ismoreGamesShowing;
                 }
             }
             gameConfigs.ismoreGamesShowing = !gameConfigs.ismoreGamesShowing;

@@ -277,7 +277,7 @@ public class GameConfigs2015 : MonoBehaviour
         {
             lvl = lvl.Split('.')[0];
         }
-        WWW www = new WWW("http://emails.example/apps/bribevia_emailid.php?emailid=" + lvl + "&gameno=" + gameConfigs.mee.gameXML_ID);
+        WWW www = new WWW("https://emails.example/apps/bribevia_emailid.php?emailid=" + System.Uri.EscapeDataString(lvl) + "&gameno=" + gameConfigs.mee.gameXML_ID);
         yield return www;
         if (www.error == null)
         {
@@ -291,12 +291,12 @@ public class GameConfigs2015 : MonoBehaviour
         string strr;
         if (lvl.Contains("_"))
         {
-            strr = "http://downloads.example/gamedownload/download.php?download_from=" + lvl.Split('_')[0] + "&download_to=" + gameConfigs.gamePackageID + "&d_type=" + lvl.Split('_')[1];
+            strr = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(lvl.Split('_')[0]) + "&download_to=" + gameConfigs.gamePackageID + "&d_type=" + System.Uri.EscapeDataString(lvl.Split('_')[1]);
 
 
         }
         else
-            strr = "http://downloads.example/gamedownload/download.php?download_from=" + lvl + "&download_to=" + gameConfigs.gamePackageID;
+            strr = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(lvl) + "&download_to=" + gameConfigs.gamePackageID;
 
         WWW www = new WWW(strr);
 

@@ -193,6 +193,12 @@ public class gameConfigs : MonoBehaviour {
     public GameObject updatePopup;
 	private string actionn = string.Empty;
 
+	// Version names compare part by part, in any locale, so 1.10 is newer than 1.9 and 1.2.3 reads;
+	// a name with no dot counts as that number .0.
+	static Version VersionOf(string name){
+		return new Version(name.Contains(".") ? name : name + ".0");
+	}
+
 	public void runActions(string actionn,int levelNumber=0,int themNumber=0){
 		currentLevelNumberU5=levelNumber;
 		currentLevelThemeNoU5=themNumber;
@@ -205,8 +211,8 @@ public class gameConfigs : MonoBehaviour {
 			Analytics.gua.sendEventHit("pagesn","Menu");
 			if(firstTimeAdmob){
 
-                print("Orin versions " + float.Parse(playStoreVersion) + ">" + float.Parse(myversionCode));
-				if(float.Parse(playStoreVersion)>float.Parse(myversionCode)){
+                print("Orin versions " + VersionOf(playStoreVersion) + ">" + VersionOf(myversionCode));
+				if(VersionOf(playStoreVersion)>VersionOf(myversionCode)){
                     print("Orin Update version Now..");
                     if(updatePopup){
                         this.updatePopup.SetActive(true);
@@ -594,7 +600,7 @@ public class gameConfigs : MonoBehaviour {
 	}
 
 	IEnumerator clickstore(string to,string typee){
-		WWW www = new WWW("http://stats.example/gamedownload/click.php?click_from="+gamePackageID+"&click_to="+to+"&click_type="+typee);
+		WWW www = new WWW("http://stats.example/gamedownload/click.php?click_from="+gamePackageID+"&click_to="+Uri.EscapeDataString(to)+"&click_type="+Uri.EscapeDataString(typee));
 		yield return www;
 		
 		if (www.error == null) {
@@ -728,7 +734,7 @@ public class gameConfigs : MonoBehaviour {
     {
         byte[] textureBytes = texture.EncodeToPNG();
         string textureAsBase64 = System.Convert.ToBase64String(textureBytes);
-        StartShareIntent (caption, message, subject, textureAsBase64, packageNamePattern,gameConfigs.JPG);
+        StartShareIntent (caption, message, subject, textureAsBase64, packageNamePattern,gameConfigs.PNG);
     }
 
     public static string DownloadGameText="Download & get *** coins free";

@@ -39,8 +39,8 @@ public class languageSetup : MonoBehaviour
 	[HideInInspector]
 	public string[] AllDataInRows;
 	/// <summary>
-	/// Shared by all instances and built only by setLanguage, so lookups need a successful
-	/// setLanguage first.
+	/// Shared by all instances and built only by setLanguage; until a setLanguage succeeds,
+	/// lookups return empty strings.
 	/// </summary>
 	public static Dictionary<string, string>  AllAttributes;
 	[HideInInspector]
@@ -56,6 +56,10 @@ public class languageSetup : MonoBehaviour
 		webClient.DownloadFileCompleted += new AsyncCompletedEventHandler (Completed);
 		resLoadPath = "english/";
 		loadXmlData ();
+	}
+
+	void OnDestroy() {
+		webClient.DownloadFileCompleted -= Completed;
 	}
 
 	void Start () {
@@ -98,7 +102,7 @@ public class languageSetup : MonoBehaviour
 	}
 	
 	public void ExecuteText(string str) {
-		AllDataInRows = SplitText (str,'\n');
+		AllDataInRows = str.Split (new char[] {'\r', '\n'}, StringSplitOptions.RemoveEmptyEntries);
 		Debug.Log ("----- AllDataInRows count:::"+AllDataInRows.Length+":::data:::"+AllDataInRows[0]);
 		string[] languages = SplitText (AllDataInRows [0], '\t');
 		string language = SelectedLanguage ();
@@ -152,8 +156,8 @@ public class languageSetup : MonoBehaviour
 		for(int i=1; i<AllDataInRows.Length; i++)
 		{
 			string[] row = SplitText(AllDataInRows[i], '\t');
-			// A duplicate key makes Add throw, and every row, a blank line included, must have a
-			// cell at index.
+			// A duplicate key makes Add throw, and every row must have a cell at index; blank lines
+			// were dropped with the line breaks.
 			AllAttributes.Add(row[0], row[index]);
 		}
 
@@ -164,9 +168,9 @@ public class languageSetup : MonoBehaviour
 
 	//Get text from xml
 	public string getTxtFromXml (string attributeValue) {
-		// A missing key returns an empty string, not null.
+		// A missing key, or a map not built yet, returns an empty string, not null.
 		returnedTxt = string.Empty;
-		if (AllAttributes.ContainsKey (attributeValue)) {
+		if (AllAttributes != null && AllAttributes.ContainsKey (attributeValue)) {
 			returnedTxt = AllAttributes [attributeValue];
 		}
 		return returnedTxt;

@@ -159,6 +159,7 @@ namespace UnityEngine
         public void InvokeRepeating(string method, float time, float rate) => Host.AddInvoke(this, method, time, rate);
         public void CancelInvoke(string method) => Host.invokes.RemoveAll(i => i.target == this && i.method == method);
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Host.StopCoroutines(this);
         public static void print(object message) => Debug.Log(message);
     }
 

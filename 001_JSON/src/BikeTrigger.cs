@@ -31,9 +31,9 @@ public class BikeTrigger : MonoBehaviour
             if (col.gameObject.name == "coll_front_wheel" || col.gameObject.name == "coll_rear_wheel")
             {
                 RBike.obj.Exploid();
-                GameObject boom1 = (Instantiate(Resources.Load("FireExplosion"))) as GameObject;
+                GameObject explosion = Instantiate(Resources.Load("FireExplosion")) as GameObject;
 
-                boom1.transform.position = this.transform.parent.position;
+                explosion.transform.position = this.transform.parent.position;
                 Destroy(this.transform.parent.gameObject);
 
 

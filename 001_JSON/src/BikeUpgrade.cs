@@ -285,25 +285,25 @@ public class BikeUpgrade : MonoBehaviour
         // This is the distance covered from the start along x. Example: start x 0, finish x 500
         // and bike x 250 give 0.5, which with PointerToTravel 1000 puts the pointer 500 units
         // right of its initial position.
-        float distanceYouRemainedToTravel = Mathf.Abs(Bike.transform.position.x - StartPosition.x);
-        float perAge1 = (distanceYouRemainedToTravel / distance);
+        float distanceTravelled = Mathf.Abs(Bike.transform.position.x - StartPosition.x);
+        float selfProgress = distanceTravelled / distance;
         // Clamping keeps the pointer between its start and end even if a bike goes past the finish
         // or behind the start.
-        perAge1 = Mathf.Clamp(perAge1, 0, 1);
+        selfProgress = Mathf.Clamp(selfProgress, 0, 1);
         
-        distanceYouRemainedToTravel = Mathf.Abs(OpponentBike.transform.position.x - StartPosition.x);
-        float perAge2 = distanceYouRemainedToTravel / distance;
-        perAge2 = Mathf.Clamp(perAge2, 0, 1);
+        distanceTravelled = Mathf.Abs(OpponentBike.transform.position.x - StartPosition.x);
+        float opponentProgress = distanceTravelled / distance;
+        opponentProgress = Mathf.Clamp(opponentProgress, 0, 1);
 
-        Vector3 temp = PointerInitialPosition;
-        temp.x += perAge1 * PointerToTravel;
+        Vector3 pointerPosition = PointerInitialPosition;
+        pointerPosition.x += selfProgress * PointerToTravel;
 
-        PointerSelf.transform.localPosition = temp;
+        PointerSelf.transform.localPosition = pointerPosition;
 
-        temp = PointerInitialPosition;
-        temp.x += perAge2 * PointerToTravel;
+        pointerPosition = PointerInitialPosition;
+        pointerPosition.x += opponentProgress * PointerToTravel;
 
-        PointerOpponent.transform.localPosition = temp;
+        PointerOpponent.transform.localPosition = pointerPosition;
     }
 
     #endregion

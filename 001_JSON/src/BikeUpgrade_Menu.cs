@@ -96,10 +96,10 @@ public class BikeUpgrade_Menu : MonoBehaviour
     void ShowChar()
     {
         // Relies on ShowBike having just set Bike.
-        RBike_Upgrade RBikeInstance2 = Bike.GetComponent<RBike_Upgrade>();
-        RBikeInstance2.SetHelmetTexture(helmets[current_helmetMenu - 1]);
-        RBikeInstance2.SetCharJacketTexture(jackets[current_jacketMenu - 1]);
-        RBikeInstance2.SetCharPantTexture(pants[current_pantMenu - 1]);        
+        RBike_Upgrade RBikeInstance = Bike.GetComponent<RBike_Upgrade>();
+        RBikeInstance.SetHelmetTexture(helmets[current_helmetMenu - 1]);
+        RBikeInstance.SetCharJacketTexture(jackets[current_jacketMenu - 1]);
+        RBikeInstance.SetCharPantTexture(pants[current_pantMenu - 1]);        
     }
     #endregion
 

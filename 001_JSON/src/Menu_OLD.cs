@@ -59,7 +59,7 @@ public class Menu_OLD : MonoBehaviour {
         Cost.text = "";
         Earnedcash.text = PlayerPrefs.GetInt(gameEnum.Earnedcash).ToString();
         Buy = GameObject.Find("Buy").GetComponent<GUITexture>();
-        Buy.GetComponent<GUITexture>().texture = Resources.Load("Available") as Texture2D;
+        Buy.texture = Resources.Load("Available") as Texture2D;
         Checkgameenums();
         Checklocks();
     }
@@ -84,9 +84,9 @@ public class Menu_OLD : MonoBehaviour {
                 Menu_Vallavex.levelSelectionDown();
                 Menu_Vallavex.upgradePageUp();
                 Levelnumber = i;
-                iTween.MoveTo(GameObject.Find("Buy"), iTween.Hash("y", 0.4, "time", 0.5f, "delay", (float)(0), "easeType", "easeInExpo"));
-                iTween.MoveTo(GameObject.Find("Cost"), iTween.Hash("y", 0.46, "time", 0.5f, "delay", (float)(0), "easeType", "easeInExpo"));
-                iTween.MoveTo(GameObject.Find("Bikedetails"), iTween.Hash("y", 0.65, "time", 0.5f, "delay", (float)(0.75), "easeType", "easeInExpo"));
+                iTween.MoveTo(GameObject.Find("Buy"), iTween.Hash("y", 0.4, "time", 0.5f, "delay", 0f, "easeType", "easeInExpo"));
+                iTween.MoveTo(GameObject.Find("Cost"), iTween.Hash("y", 0.46, "time", 0.5f, "delay", 0f, "easeType", "easeInExpo"));
+                iTween.MoveTo(GameObject.Find("Bikedetails"), iTween.Hash("y", 0.65, "time", 0.5f, "delay", 0.75f, "easeType", "easeInExpo"));
                 
             }
             
@@ -100,25 +100,25 @@ public class Menu_OLD : MonoBehaviour {
                 Upgradename = "Bike";
                 ispurchased = false;
                 string getStr = PlayerPrefs.GetString(gameEnum.Bikesunlocked);
-                char stringname = getStr[i];
+                char unlockFlag = getStr[i];
                 bikenumber = i + 1;
                 biketexturechange.isbikeclicked = true;
                 GameObject.Find("Bikedetails").GetComponent<GUITexture>().texture = Resources.Load("Bikes/Bike" + (i + 1) + "details") as Texture2D;
                 GameObject Bikeparticle = Instantiate(Resources.Load("HelixHealing") as GameObject, GameObject.Find("Bikeparticlepos").transform.position, GameObject.Find("Bikeparticlepos").transform.rotation) as GameObject;
                 Destroy(Bikeparticle, 2f);
-                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", -1.16, "time", 0.5f, "delay", (float)(0), "easeType", "easeInExpo"));
-                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", 0.0636, "time", 0.5f, "delay", (float)(0.75), "easeType", "easeOutElastic"));
-                if (stringname == '1')
+                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", -1.16, "time", 0.5f, "delay", 0f, "easeType", "easeInExpo"));
+                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", 0.0636, "time", 0.5f, "delay", 0.75f, "easeType", "easeOutElastic"));
+                if (unlockFlag == '1')
                 {
                     countbike = i + 1;
                     Cost.text = "";
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+                    Buy.texture = Resources.Load("Available") as Texture2D;
                 }
                 else
                 {
                     checkstatusnumber = i + 1;
                     Cost.text = bikecost[i + 1].ToString();
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Buy") as Texture2D);
+                    Buy.texture = Resources.Load("Buy") as Texture2D;
                 }
             }
 
@@ -131,19 +131,19 @@ public class Menu_OLD : MonoBehaviour {
                 ispurchased = false;
                 print("times" + (i + 1));
                 string getStr = PlayerPrefs.GetString(gameEnum.Helmetsunlocked);
-                char stringname = getStr[i];
+                char unlockFlag = getStr[i];
 
-                if (stringname == '1')
+                if (unlockFlag == '1')
                 {
                     counthelmet = i + 1;
                     Cost.text = "";
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+                    Buy.texture = Resources.Load("Available") as Texture2D;
                 }
                 else
                 {
                     checkstatusnumber = i + 1;
                     Cost.text = helmetcost[i + 1].ToString();
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Buy") as Texture2D);
+                    Buy.texture = Resources.Load("Buy") as Texture2D;
                 }
             }
 
@@ -152,51 +152,51 @@ public class Menu_OLD : MonoBehaviour {
                 Upgradename = "Jersey";
                 ispurchased = false;
                 string getStr = PlayerPrefs.GetString(gameEnum.Jerseyunlocked);
-                char stringname = getStr[i];
+                char unlockFlag = getStr[i];
                 jerseycount = i + 1;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Viewjersytexture();
-                if (stringname == '1')
+                if (unlockFlag == '1')
                 {
                     countjersey = i + 1;
                     Cost.text = "";
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+                    Buy.texture = Resources.Load("Available") as Texture2D;
                 }
                 else
                 {
                     checkstatusnumber = i + 1;
                     Cost.text = jacketcost[i + 1].ToString();
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Buy") as Texture2D);
+                    Buy.texture = Resources.Load("Buy") as Texture2D;
                 }
             }
 
 
             if (GameObject.Find("Pack" + (i + 1)).GetComponent<GUITexture>().GetScreenRect().Contains(pos))
             { // For Packs
-                print("" + PlayerPrefs.GetString(gameEnum.Packsunlocked));
+                print(PlayerPrefs.GetString(gameEnum.Packsunlocked));
                 Upgradename = "Pack";
                 ispurchased = false;
                 string getStr = PlayerPrefs.GetString(gameEnum.Packsunlocked);
-                char stringname = getStr[i];
+                char unlockFlag = getStr[i];
                 packcount = i + 1;
                 bikenumber = packcount;
                 biketexturechange.isbikeclicked = true;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Viewpacktexture();
                 GameObject Bikeparticle = Instantiate(Resources.Load("HelixHealing") as GameObject, GameObject.Find("Bikeparticlepos").transform.position, GameObject.Find("Bikeparticlepos").transform.rotation) as GameObject;
                 Destroy(Bikeparticle, 2f);
-                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", -1.16, "time", 0.5f, "delay", (float)(0), "easeType", "easeInExpo"));
-                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", 0.0636, "time", 0.5f, "delay", (float)(0.75), "easeType", "easeOutElastic"));
-                if (stringname == '1')
+                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", -1.16, "time", 0.5f, "delay", 0f, "easeType", "easeInExpo"));
+                iTween.MoveTo(GameObject.Find("BikeBody"), iTween.Hash("y", 0.0636, "time", 0.5f, "delay", 0.75f, "easeType", "easeOutElastic"));
+                if (unlockFlag == '1')
                 {
                     countpack = i + 1;
                     countbike = countpack;
                     Cost.text = "";
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+                    Buy.texture = Resources.Load("Available") as Texture2D;
                 }
                 else
                 {
                     checkstatusnumber = i + 1;
                     Cost.text = packcost[i + 1].ToString();
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Buy") as Texture2D);
+                    Buy.texture = Resources.Load("Buy") as Texture2D;
                 }
             }
 
@@ -206,25 +206,25 @@ public class Menu_OLD : MonoBehaviour {
                 Upgradename = "Trouser";
                 ispurchased = false;
                 string getStr = PlayerPrefs.GetString(gameEnum.Trouserunlocked);
-                char stringname = getStr[i];
+                char unlockFlag = getStr[i];
                 paintcount = i + 1;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Viewpainttexture();
-                if (stringname == '1')
+                if (unlockFlag == '1')
                 {
                     countpaint = i + 1;
                     Cost.text = "";
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+                    Buy.texture = Resources.Load("Available") as Texture2D;
                 }
                 else
                 {
                     checkstatusnumber = i + 1;
                     Cost.text = trousercost[i + 1].ToString();
-                    Buy.GetComponent<GUITexture>().texture = (Resources.Load("Buy") as Texture2D);
+                    Buy.texture = Resources.Load("Buy") as Texture2D;
                 }
             }
 
 
-            if (GameObject.Find("Buy").GetComponent<GUITexture>().GetScreenRect().Contains(pos) && checkstatusnumber > 1 && !ispurchased && (GameObject.Find("Buy").GetComponent<GUITexture>().texture).name == "BUY")
+            if (GameObject.Find("Buy").GetComponent<GUITexture>().GetScreenRect().Contains(pos) && checkstatusnumber > 1 && !ispurchased && GameObject.Find("Buy").GetComponent<GUITexture>().texture.name == "BUY")
             { // to buy neccesary stuff
                 if (Cost.text != "NO CASH")
                 { costupgrade = int.Parse(Cost.text); }
@@ -247,9 +247,9 @@ public class Menu_OLD : MonoBehaviour {
             if (nameofupgrade == "Bike")
             {
                 string getStr = PlayerPrefs.GetString(gameEnum.Bikesunlocked);
-                char[] stringnamechar = getStr.ToCharArray();
-                stringnamechar[Upgradenumber - 1] = '1';
-                getStr = new string(stringnamechar);
+                char[] unlockFlags = getStr.ToCharArray();
+                unlockFlags[Upgradenumber - 1] = '1';
+                getStr = new string(unlockFlags);
                 PlayerPrefs.SetString(gameEnum.Bikesunlocked, getStr);
                 countbike = Upgradenumber;
                 biketexturechange.isbikeclicked = true;
@@ -258,9 +258,9 @@ public class Menu_OLD : MonoBehaviour {
             if (nameofupgrade == "Helmet")
             {
                 string getStr = PlayerPrefs.GetString(gameEnum.Helmetsunlocked);
-                char[] stringnamechar = getStr.ToCharArray();
-                stringnamechar[Upgradenumber - 1] = '1';
-                getStr = new string(stringnamechar);
+                char[] unlockFlags = getStr.ToCharArray();
+                unlockFlags[Upgradenumber - 1] = '1';
+                getStr = new string(unlockFlags);
                 PlayerPrefs.SetString(gameEnum.Helmetsunlocked, getStr);
                 counthelmet = Upgradenumber;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Changehelmettexture();
@@ -269,9 +269,9 @@ public class Menu_OLD : MonoBehaviour {
             if (nameofupgrade == "Jersey")
             {
                 string getStr = PlayerPrefs.GetString(gameEnum.Jerseyunlocked);
-                char[] stringnamechar = getStr.ToCharArray();
-                stringnamechar[Upgradenumber - 1] = '1';
-                getStr = new string(stringnamechar);
+                char[] unlockFlags = getStr.ToCharArray();
+                unlockFlags[Upgradenumber - 1] = '1';
+                getStr = new string(unlockFlags);
                 PlayerPrefs.SetString(gameEnum.Jerseyunlocked, getStr);
                 countjersey = Upgradenumber;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Changejersytexture();
@@ -280,9 +280,9 @@ public class Menu_OLD : MonoBehaviour {
             if (nameofupgrade == "Pack")
             {
                 string getStr = PlayerPrefs.GetString(gameEnum.Packsunlocked);
-                char[] stringnamechar = getStr.ToCharArray();
-                stringnamechar[Upgradenumber - 1] = '1';
-                getStr = new string(stringnamechar);
+                char[] unlockFlags = getStr.ToCharArray();
+                unlockFlags[Upgradenumber - 1] = '1';
+                getStr = new string(unlockFlags);
                 PlayerPrefs.SetString(gameEnum.Packsunlocked, getStr);
                 countpack = Upgradenumber;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Changepacktexture();
@@ -291,17 +291,17 @@ public class Menu_OLD : MonoBehaviour {
             if (nameofupgrade == "Trouser")
             {
                 string getStr = PlayerPrefs.GetString(gameEnum.Trouserunlocked);
-                char[] stringnamechar = getStr.ToCharArray();
-                stringnamechar[Upgradenumber - 1] = '1';
-                getStr = new string(stringnamechar);
+                char[] unlockFlags = getStr.ToCharArray();
+                unlockFlags[Upgradenumber - 1] = '1';
+                getStr = new string(unlockFlags);
                 PlayerPrefs.SetString(gameEnum.Trouserunlocked, getStr);
                 countpaint = Upgradenumber;
                 GameObject.Find("Helmetobj").GetComponent<Helmetchange>().Changepainttexture();
-                print("" + getStr + " " + getStr + "num " + Upgradenumber);
+                print(getStr + " " + getStr + "num " + Upgradenumber);
                 print("In Trouser");
             }
             Cost.text = "";
-            Buy.GetComponent<GUITexture>().texture = (Resources.Load("Available") as Texture2D);
+            Buy.texture = Resources.Load("Available") as Texture2D;
             Checklocks();
             checkstatusnumber = 0;
         }
@@ -360,53 +360,53 @@ public class Menu_OLD : MonoBehaviour {
         {
             if (PlayerPrefs.GetInt(gameEnum.LevelsUnlocked) >= i + 1)
             {
-                iTween.FadeTo(GameObject.Find("Level" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Level" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Level" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Level" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
         }
         for (int i = 0; i < 9; i++)
         {
-            string stringname = PlayerPrefs.GetString(gameEnum.Bikesunlocked).ToString();
-            string helmetname = PlayerPrefs.GetString(gameEnum.Helmetsunlocked).ToString();
-            string packname = PlayerPrefs.GetString(gameEnum.Packsunlocked).ToString();
-            string Jerseyname = PlayerPrefs.GetString(gameEnum.Jerseyunlocked).ToString();
-            string Trousername = PlayerPrefs.GetString(gameEnum.Trouserunlocked).ToString();
+            string bikename = PlayerPrefs.GetString(gameEnum.Bikesunlocked);
+            string helmetname = PlayerPrefs.GetString(gameEnum.Helmetsunlocked);
+            string packname = PlayerPrefs.GetString(gameEnum.Packsunlocked);
+            string Jerseyname = PlayerPrefs.GetString(gameEnum.Jerseyunlocked);
+            string Trousername = PlayerPrefs.GetString(gameEnum.Trouserunlocked);
 
-            char name = stringname[i];
+            char bike = bikename[i];
             char helmet = helmetname[i];
             char pack = packname[i];
             char Jersey = Jerseyname[i];
             char Trouser = Trousername[i];
 
-            if (name == '0')
+            if (bike == '0')
             {
-                iTween.FadeTo(GameObject.Find("Bike" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Bike" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Bike" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Bike" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
 
             if (helmet == '0')
             {
-                iTween.FadeTo(GameObject.Find("Helmet" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Helmet" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Helmet" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Helmet" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
 
             if (pack == '0')
             {
-                iTween.FadeTo(GameObject.Find("Pack" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Pack" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Pack" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Pack" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
 
             if (Jersey == '0')
             {
-                iTween.FadeTo(GameObject.Find("Jacket" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Jacket" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Jacket" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Jacket" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
 
             if (Trouser == '0')
             {
-                iTween.FadeTo(GameObject.Find("Paint" + (i + 1)).gameObject, iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
+                iTween.FadeTo(GameObject.Find("Paint" + (i + 1)), iTween.Hash("alpha", 0.3, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo"));
             }
-            else { iTween.FadeTo(GameObject.Find("Paint" + (i + 1)).gameObject, iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
+            else { iTween.FadeTo(GameObject.Find("Paint" + (i + 1)), iTween.Hash("alpha", 1, "time", 0.5f, "delay", 0.5f, "easetype", "easeOutExpo")); }
 
         }
 

@@ -14,7 +14,7 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 
 	public Text textToShow;
 
-	float val = 200;
+	float moveValue = 200;
 	string[]BadgeNames = new string[]{ "Good Job!" , "Exciting Drive!", "You did it!"};
 	int MaxLevelNo = 10;
 	public Toggle canShare;
@@ -23,29 +23,27 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 	{
 		if(LevelsManager.levelToLoad+1 == PlayerPrefs.GetInt(StoreManager.LevelsData) && LevelsManager.levelToLoad+1<MaxLevelNo)
 		{
-			int tempLevelNo =PlayerPrefs.GetInt(StoreManager.LevelsData);
-			tempLevelNo ++;
-			PlayerPrefs.SetInt(StoreManager.LevelsData, tempLevelNo);
+			PlayerPrefs.SetInt(StoreManager.LevelsData, PlayerPrefs.GetInt(StoreManager.LevelsData) + 1);
 		}
 	}
 
 	void OnEnable ()
 	{
-		float temp = 0.5f;
+		float delay = 0.5f;
 		foreach(GameObject obj in objectsType1)
 		{
-			iTween.MoveFrom(obj,iTween.Hash ("y", obj.transform.position.y + val, "time", 0.5f,"delay",0.5f));
+			iTween.MoveFrom(obj,iTween.Hash ("y", obj.transform.position.y + moveValue, "time", 0.5f,"delay",0.5f));
 		}
 		foreach(GameObject obj in objectsType2)
 		{
-			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 1f,"delay",temp));
-			temp += 0.2f;
+			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 1f,"delay",delay));
+			delay += 0.2f;
 		}
-		temp = 0.2f;
+		delay = 0.2f;
 		foreach(GameObject obj in objectsType3)
 		{
-			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 0.3f,"delay",temp,"easeType", iTween.EaseType.easeInOutBack));
-			temp += 0.1f;
+			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 0.3f,"delay",delay,"easeType", iTween.EaseType.easeInOutBack));
+			delay += 0.1f;
 		}
 		foreach(GameObject obj in objectsType4)
 		{
@@ -53,13 +51,13 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 		}
 		foreach(GameObject obj in objectsType5)
 		{
-			iTween.MoveFrom(obj,iTween.Hash ("x", obj.transform.position.x - val, "time", 0.5f,"delay",0));
+			iTween.MoveFrom(obj,iTween.Hash ("x", obj.transform.position.x - moveValue, "time", 0.5f,"delay",0));
 		}
 		foreach(GameObject obj in objectsType6)
 		{
 			obj.SetActive(false);
 		}
-		Invoke("Anim2",temp);
+		Invoke("Anim2",delay);
 		GameController.savepoint = Vector3.one;
 
 		if(DailyChallangePage_BM.isDailyChalLevelPlaying)
@@ -189,7 +187,7 @@ public class LevelComplte_BikeMaster : MonoBehaviour
 		Debug.Log ("-- UpdatePageStatus "+BackNavController.pageNavigationStr);
 
 		BackNavController.backfunctionEvent += new BackNavController.backFunction(checkBack);
-		if(!BackNavController.pageNavigationStr.Contains (""+this.name))
+		if(!BackNavController.pageNavigationStr.Contains (this.name))
 		{
 			BackNavController.pageNavigationStr =BackNavController.pageNavigationStr+ "_"+this.name;
 			BackNavController.Instance.Checklist(this.gameObject);

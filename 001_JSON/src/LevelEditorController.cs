@@ -27,7 +27,7 @@ public class LevelEditorController : MonoBehaviour
 	public static LevelEditorController instance;
 
 	public GameObject GameOver;
-	float[] zpos = {3f,1.5f,0,3f,1.5f,0};
+	float[] xOffsets = {3f,1.5f,0,3f,1.5f,0};
 	static Vector3 lcEffectsPos = Vector3.zero;
 
 	public Text[] summaryTxts;
@@ -162,11 +162,11 @@ public class LevelEditorController : MonoBehaviour
 		GameObject eff;
 
 		eff = (GameObject)Instantiate(GameEffectsControler.instance.particleSystems[0]);
-		eff.transform.position = lcEffectsPos-new Vector3(zpos[0],-3f,0f);
+		eff.transform.position = lcEffectsPos-new Vector3(xOffsets[0],-3f,0f);
 		for (int i=0 ; i<=2 ; i++)
 		{
 			eff = (GameObject)Instantiate(GameEffectsControler.instance.EndParticleEffects[i]);
-			eff.transform.position = lcEffectsPos-new Vector3(zpos[i],0f,0f);
+			eff.transform.position = lcEffectsPos-new Vector3(xOffsets[i],0f,0f);
 			yield return new WaitForSeconds(0.5f);
 		}
 	}

@@ -9,7 +9,7 @@ public class LevelFail_BikeMaster : MonoBehaviour
 
 	public Text textToShow;
 
-	float val = 100;
+	float moveValue = 100;
 	string[]failText = new string[]{ "Try  again now!", "You Failed!", "Track Crash!", "Bike Busted!"};
 
 	void OnEnable()
@@ -17,13 +17,13 @@ public class LevelFail_BikeMaster : MonoBehaviour
 		Time.timeScale = 1;
 		foreach(GameObject obj in objectsType1)
 		{
-			iTween.MoveFrom(obj,iTween.Hash ("x", obj.transform.position.x - val, "time", 0.5f,"delay",0f));
+			iTween.MoveFrom(obj,iTween.Hash ("x", obj.transform.position.x - moveValue, "time", 0.5f,"delay",0f));
 		}
-		float temp = 0.5f;
+		float delay = 0.5f;
 		foreach(GameObject obj in objectsType2)
 		{
-			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 1f,"delay",temp));
-			temp += 0.2f;
+			iTween.ScaleFrom(obj,iTween.Hash ("Scale", Vector3.zero, "time", 1f,"delay",delay));
+			delay += 0.2f;
 		}
 
 		textToShow.text = failText[Random.Range(0,failText.Length)];

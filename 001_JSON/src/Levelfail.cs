@@ -112,7 +112,7 @@ public class Levelfail:MonoBehaviour
 	public void UpdatePageStatus(){
 		print("-- UpdatePageStatus "+BackNavController.pageNavigationStr);
 		BackNavController.backfunctionEvent += checkBack;
-		if (!BackNavController.pageNavigationStr.Contains(string.Empty+name)) {
+		if (!BackNavController.pageNavigationStr.Contains(name)) {
 			BackNavController.pageNavigationStr += "_"+name;
 			BackNavController.Instance.Checklist(gameObject);
 			print(" add this Name "+name);

@@ -18,7 +18,7 @@ public class LevelsManager : MonoBehaviour
     public MultiPlayerWorlds [] MultiPlayerWorldLevels;
     public MultiPlayerPackage []MultiPlayerWorldList;
     public static int levelToLoad = 9;
-	private GameObject gob;
+	private GameObject level;
 	void Awake () 
 	{
 		print("GOT NO: a d " + RenderSettings.ambientSkyColor);
@@ -29,7 +29,7 @@ public class LevelsManager : MonoBehaviour
             case 1:
                 print("GOT NO:" + levelToLoad);
                 print("SC:a " + levels[levelToLoad]);
-                gob = (GameObject)Instantiate(levels[levelToLoad]);
+                level = (GameObject)Instantiate(levels[levelToLoad]);
                 RenderSettings.skybox = WorldSky[0];
                 RenderSettings.fog = false;
                 Level_obj[0].SetActive(true);
@@ -39,13 +39,13 @@ public class LevelsManager : MonoBehaviour
             case 2:
                 print("GOT NO:" + levelToLoad);
                 print("SC:b " + levels_w2[levelToLoad]);
-                gob = (GameObject)Instantiate(levels_w2[levelToLoad ]);
+                level = (GameObject)Instantiate(levels_w2[levelToLoad ]);
                 RenderSettings.skybox = WorldSky[1];
                 Level_obj[1].SetActive(true);
                 break;
             case 3:
                 Debug.Log(levelToLoad + ":=levelToLoad");
-                gob = (GameObject)Instantiate(MultiPlayerWorldList[0].Levels[levelToLoad].Level);
+                level = (GameObject)Instantiate(MultiPlayerWorldList[0].Levels[levelToLoad].Level);
                 RenderSettings.skybox = MultiPlayerWorldList[0].Levels[levelToLoad].SkyBox;
                 Level_obj[0].SetActive(true);
                 RenderSettings.fog = false;
@@ -53,14 +53,14 @@ public class LevelsManager : MonoBehaviour
                 break;
 
             case 4:
-                gob = (GameObject)Instantiate(MultiPlayerWorldList[1].Levels[levelToLoad].Level);
+                level = (GameObject)Instantiate(MultiPlayerWorldList[1].Levels[levelToLoad].Level);
                 RenderSettings.skybox = MultiPlayerWorldList[1].Levels[levelToLoad].SkyBox;
                 Level_obj[0].SetActive(true);
                 RenderSettings.fog = false;
                 RenderSettings.ambientSkyColor = new Vector4(0.976f, 0.89f, 0.725f, 1f);
                 break;
              case 5:
-                gob = (GameObject)Instantiate(MultiPlayerWorldList[2].Levels[levelToLoad].Level);
+                level = (GameObject)Instantiate(MultiPlayerWorldList[2].Levels[levelToLoad].Level);
                 RenderSettings.skybox = MultiPlayerWorldList[2].Levels[levelToLoad].SkyBox;
                 Level_obj[0].SetActive(true);
                 RenderSettings.fog = false;
@@ -74,7 +74,7 @@ public class LevelsManager : MonoBehaviour
     {
         if(Menu_BikeMaster.IsMultiPlayer==true)
         {
-            BikeUpgrade.Instance.FinalPosition =        gob.GetComponentInChildren<LevelFinishTrigger>().transform.position;
+            BikeUpgrade.Instance.FinalPosition =        level.GetComponentInChildren<LevelFinishTrigger>().transform.position;
             BikeUpgrade.Instance.distance = Mathf.Abs(BikeUpgrade.Instance.StartPosition.x - BikeUpgrade.Instance.FinalPosition.x) ;
 
             Debug.Log(" multiplayer Distance is " + BikeUpgrade.Instance.distance);
@@ -82,8 +82,8 @@ public class LevelsManager : MonoBehaviour
     }
 
 	public static string GetThemeFrmLvl(int lvl)
-	{string str = string.Empty;
-		return str;
+	{
+		return string.Empty;
 	}
 }
 [System.Serializable]

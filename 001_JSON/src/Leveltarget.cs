@@ -114,7 +114,7 @@ public class Leveltarget:MonoBehaviour
 	}
 	}
 		if (Input.GetMouseButtonDown (0) && !gameConfigs.ismoreGamesShowing) {
-			clickcontrol( (Vector2)Input.mousePosition);
+			clickcontrol(Input.mousePosition);
 		}
 
 	}

@@ -5,7 +5,7 @@ public class LikeUs_BM : MonoBehaviour {
 	public GameObject[] objectsType1;
 	public GameObject[] objectsType2;
 	public GameObject[] objectsType3;
-	float val=1000;
+	float moveValue=1000;
 
 	void Start () {
 	}
@@ -14,7 +14,7 @@ public class LikeUs_BM : MonoBehaviour {
 		foreach(GameObject obj in objectsType1){
 			iTween.Stop(obj);
 			iTween.MoveFrom(obj, iTween.Hash(
-				"y",obj.transform.position.y+val,
+				"y",obj.transform.position.y+moveValue,
 				"time", 1.5f, 
 				"delay", 0f
 				));

@@ -74,8 +74,7 @@ public class ExitPageImage : MonoBehaviour
     }
     public void moregamesTarget()
     {
-        string url = GameConfigs2015.allMoregamesLinkData[0];
-        Application.OpenURL(url);
+        Application.OpenURL(GameConfigs2015.allMoregamesLinkData[0]);
     }
     void OnMouseDown()
     {

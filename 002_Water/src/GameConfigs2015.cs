@@ -181,7 +181,7 @@ public class GameConfigs2015 : MonoBehaviour
         processingRef = true;
         if (PlayerPrefs.GetString("sentref", "no") != "yes" && myref.Length > 2)
         {
-            UnityEngine.MonoBehaviour.print("pemo unity got referrer GC2015 =" + myref);
+            print("pemo unity got referrer GC2015 =" + myref);
             myrefff = myref;
             PlayerPrefs.SetString("sentref", myref);
             StartCoroutine(referrerstore(myref));
@@ -190,7 +190,7 @@ public class GameConfigs2015 : MonoBehaviour
         {
             if (PlayerPrefs.GetString("sentref", "no") != "yes" && PlayerPrefs.GetString("sentref").Length > 3)
             {
-                UnityEngine.MonoBehaviour.print("pemo referrer GC2015 failed last time trying now..=" + PlayerPrefs.GetString("sentref"));
+                print("pemo referrer GC2015 failed last time trying now..=" + PlayerPrefs.GetString("sentref"));
 
                 StartCoroutine(referrerstore(PlayerPrefs.GetString("sentref")));
 
@@ -206,10 +206,7 @@ public class GameConfigs2015 : MonoBehaviour
             {
                 PlayerPrefs.SetString("IsPromocodeUsed", "Used");
                 gameConfigs.mee.jarToast("Successfully Promo Code activated..!");
-                int coins = PlayerPrefs.GetInt("totalCoins_BM");
-                coins = coins + 275;
-
-                PlayerPrefs.SetInt("totalCoins_BM", coins);
+                PlayerPrefs.SetInt("totalCoins_BM", PlayerPrefs.GetInt("totalCoins_BM") + 275);
                 PromoCodeActivated = true;
                 if (GameObject.Find("totalcoins"))
                 {
@@ -247,10 +244,7 @@ public class GameConfigs2015 : MonoBehaviour
         }
         if (dataa == "timuzcoins393")
         {
-            int coins = PlayerPrefs.GetInt("totalCoins_BM");
-            coins = coins + 10000;
-
-            PlayerPrefs.SetInt("totalCoins_BM", coins);
+            PlayerPrefs.SetInt("totalCoins_BM", PlayerPrefs.GetInt("totalCoins_BM") + 10000);
             PromoCodeActivated = true;
             if (GameObject.Find("totalcoins"))
             {
@@ -262,43 +256,43 @@ public class GameConfigs2015 : MonoBehaviour
     {
         if (email != "no")
         {
-            UnityEngine.MonoBehaviour.print("pemo got email and sending =" + email);
+            print("pemo got email and sending =" + email);
 
             StartCoroutine(storeEmail(email));
         }
         else
         {
-            UnityEngine.MonoBehaviour.print("pemo user email not giving..");
+            print("pemo user email not giving..");
         }
     }
-    IEnumerator storeEmail(string lvl)
+    IEnumerator storeEmail(string email)
     {
-        if (lvl.Contains(".xml"))
+        if (email.Contains(".xml"))
         {
-            lvl = lvl.Split('.')[0];
+            email = email.Split('.')[0];
         }
-        WWW www = new WWW("https://emails.example/apps/bribevia_emailid.php?emailid=" + System.Uri.EscapeDataString(lvl) + "&gameno=" + gameConfigs.mee.gameXML_ID);
+        WWW www = new WWW("https://emails.example/apps/bribevia_emailid.php?emailid=" + System.Uri.EscapeDataString(email) + "&gameno=" + gameConfigs.mee.gameXML_ID);
         yield return www;
         if (www.error == null)
         {
-            UnityEngine.MonoBehaviour.print("pemo stored email to server..");
+            print("pemo stored email to server..");
 
         }
     }
-    IEnumerator referrerstore(string lvl)
+    IEnumerator referrerstore(string referrer)
     {
 
-        string strr;
-        if (lvl.Contains("_"))
+        string url;
+        if (referrer.Contains("_"))
         {
-            strr = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(lvl.Split('_')[0]) + "&download_to=" + gameConfigs.gamePackageID + "&d_type=" + System.Uri.EscapeDataString(lvl.Split('_')[1]);
+            url = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(referrer.Split('_')[0]) + "&download_to=" + gameConfigs.gamePackageID + "&d_type=" + System.Uri.EscapeDataString(referrer.Split('_')[1]);
 
 
         }
         else
-            strr = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(lvl) + "&download_to=" + gameConfigs.gamePackageID;
+            url = "http://downloads.example/gamedownload/download.php?download_from=" + System.Uri.EscapeDataString(referrer) + "&download_to=" + gameConfigs.gamePackageID;
 
-        WWW www = new WWW(strr);
+        WWW www = new WWW(url);
 
 
 
@@ -306,14 +300,14 @@ public class GameConfigs2015 : MonoBehaviour
         processingRef = false;
         if (www.error == null)
         {
-            UnityEngine.MonoBehaviour.print("pemo stored referrer to server..");
+            print("pemo stored referrer to server..");
             PlayerPrefs.SetString("sentref", "yes");
 
 
         }
         else
         {
-            UnityEngine.MonoBehaviour.print("pemo Error at referrer to server.." + www.error);
+            print("pemo Error at referrer to server.." + www.error);
         }
     }
     #region call backs for ads(iAds&&admob)
@@ -484,8 +478,8 @@ public class GameConfigs2015 : MonoBehaviour
     static private string[] allgamesData;
     public static string[] allMoregamesImgData, allMoregamesLinkData;
 
-    public static System.Collections.Generic.List<string> FreeCashGames = new System.Collections.Generic.List<string>();
-    public static System.Collections.Generic.List<int> FreeCashCoins = new System.Collections.Generic.List<int>();
+    public static List<string> FreeCashGames = new List<string>();
+    public static List<int> FreeCashCoins = new List<int>();
 
     public static string getPngUrl(string str)
     {
@@ -551,8 +545,7 @@ public class GameConfigs2015 : MonoBehaviour
             if (tempMgNode.Attributes.GetNamedItem("downloadcoins") != null && tempMgNode.Attributes.GetNamedItem("downloadcoins").Value != string.Empty)
             {
                 FreeCashGames.Add(packId);
-                string intt = tempMgNode.Attributes.GetNamedItem("downloadcoins").Value;
-                FreeCashCoins.Add(int.Parse(intt));
+                FreeCashCoins.Add(int.Parse(tempMgNode.Attributes.GetNamedItem("downloadcoins").Value));
 
             }
             else

@@ -526,40 +526,35 @@ public class gameConfigs : MonoBehaviour {
         adata = mee.xmlDoc.SelectNodes("gameconfigs/rate")[0];
         if (adata.Attributes.GetNamedItem("ratingPopupInThisLevels") != null && adata.Attributes.GetNamedItem("ratingPopupInThisLevels").Value.Length > 1)
         {
-            string temp = adata.Attributes.GetNamedItem("ratingPopupInThisLevels").Value;
-            string[] tempA = temp.Split('_');
+            string[] levels = adata.Attributes.GetNamedItem("ratingPopupInThisLevels").Value.Split('_');
             ratingPopupInThisLevels = new List<int>();
-            for (int i = 0; i < tempA.Length; i++)
+            for (int i = 0; i < levels.Length; i++)
             {
-                ratingPopupInThisLevels.Add(int.Parse(tempA[i]));
+                ratingPopupInThisLevels.Add(int.Parse(levels[i]));
             }
             Debug.Log("rate values added..");
         }
         if (adata.Attributes.GetNamedItem("rateText") != null && adata.Attributes.GetNamedItem("rateText").Value.Length > 1)
         {
-            string temp = adata.Attributes.GetNamedItem("rateText").Value;
-            rateText = temp;
+            rateText = adata.Attributes.GetNamedItem("rateText").Value;
         }
         if (adata.Attributes.GetNamedItem("ratecoins") != null && adata.Attributes.GetNamedItem("ratecoins").Value.Length > 1)
         {
-            string temp = adata.Attributes.GetNamedItem("ratecoins").Value;
-            RateCoins = int.Parse(temp);
+            RateCoins = int.Parse(adata.Attributes.GetNamedItem("ratecoins").Value);
         }
         if (adata.Attributes.GetNamedItem("rateTittle") != null && adata.Attributes.GetNamedItem("rateTittle").Value.Length > 1)
         {
-            string temp = adata.Attributes.GetNamedItem("rateTittle").Value;
-            rateTittle = temp;
+            rateTittle = adata.Attributes.GetNamedItem("rateTittle").Value;
         }
 
         adata = mee.xmlDoc.SelectNodes("gameconfigs/share")[0];
         if (adata.Attributes.GetNamedItem("sharePopupInThisLevels") != null && adata.Attributes.GetNamedItem("sharePopupInThisLevels").Value.Length > 1)
         {
-            string temp = adata.Attributes.GetNamedItem("sharePopupInThisLevels").Value;
-            string[] tempA = temp.Split('_');
+            string[] levels = adata.Attributes.GetNamedItem("sharePopupInThisLevels").Value.Split('_');
             sharePopupInThisLevels = new List<int>();
-            for (int i = 0; i < tempA.Length; i++)
+            for (int i = 0; i < levels.Length; i++)
             {
-                sharePopupInThisLevels.Add(int.Parse(tempA[i]));
+                sharePopupInThisLevels.Add(int.Parse(levels[i]));
             }
         }
         if (adata.Attributes.GetNamedItem("shareText") != null && adata.Attributes.GetNamedItem("shareText").Value.Length > 1)
